@@ -1,0 +1,5 @@
+public class ByteStream
+{
+    protected byte[] mData;
+    protected int mPos = 0;
+}

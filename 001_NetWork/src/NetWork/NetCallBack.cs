@@ -1,0 +1,13 @@
+namespace NetWork
+{
+	public interface NetCallBack
+	{
+        void OnReceiveMsg(byte[] pData, int nSize);
+
+        void OnConnect();
+
+        void OnDisConnect();
+
+        void OnConnectedFailed();
+	}
+}

@@ -1,0 +1,19 @@
+namespace NetWork
+{
+	class SendThread : BaseThread
+	{
+        NetSocket m_NetSocket;
+		public SendThread(NetSocket ns)
+		{
+            m_NetSocket = ns;
+		}
+		
+		/// <summary>
+		/// 覆盖父类的执行方法
+		/// </summary>
+		public override void OnExcute()
+		{
+            m_NetSocket.SendBuffDataToServer(); 
+		}
+	}	
+}
