@@ -3,7 +3,7 @@ using Network;
 
 public class FriendAddItem : LibClickResponseWidget {
 
-	public ClickEnableWidget[] m_Buttons;
+	public LibClickEnableWidget[] m_Buttons;
 	private FriendItemDetailUI mFriendDetail;
 	private AddFriendInfo mInfo;
 	void Start()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FriendEmailItem : LibClickResponseWidget {
 
-	public ClickEnableWidget[] m_Buttons;
+	public LibClickEnableWidget[] m_Buttons;
 	public UILabel mTitle;
 	public UILabel mPlayer;
     public GameObject mIcon;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FriendItem : LibClickResponseWidget {
 
-	public ClickEnableWidget[] m_Buttons;
+	public LibClickEnableWidget[] m_Buttons;
 	private FriendItemDetailUI mFriendDetail;
 	private SendEmail mSendemail;
 

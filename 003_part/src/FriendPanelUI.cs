@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class FriendPanelUI : ClickResponseWidget {
+public class FriendPanelUI : LibClickResponseWidget {
 
 	public FriendGridUI mFriendContainer;
 	public FriendAddUI mFriendAddContainer;

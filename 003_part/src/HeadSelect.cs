@@ -1,5 +1,4 @@
 using UnityEngine;
-using LoongUI;
 
 public class HeadSelect : MonoBehaviour {
 

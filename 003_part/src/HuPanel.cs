@@ -10,8 +10,8 @@ public class HuPanel : MonoBehaviour {
 	public UILabel mNumHu = null;
 	public UILabel mNumPo = null;
 
-	public ClickEnableWidget mClolseButton = null;
-	public ClickEnableWidget mAcceptButton = null;
+	public LibClickEnableWidget mClolseButton = null;
+	public LibClickEnableWidget mAcceptButton = null;
 	
 	bool mIsStartTime = false;
 	float mfStartTime = 0;

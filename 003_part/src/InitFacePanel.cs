@@ -20,10 +20,10 @@ public class InitFacePanel : MonoBehaviour {
             // y=90.
             newFace.transform.localPosition = new Vector3((i % 5) * 160 - 320, 90 - (i / 5) * 150, 0);
 			newFace.transform.localScale = new Vector3(1, 1, 1);
-            newFace.GetComponent<ClickEnableWidget>().eventReceiver = mChatPanel.gameObject;
-            newFace.GetComponent<ClickEnableWidget>().functionName = "OnWidgetClick";
+            newFace.GetComponent<LibClickEnableWidget>().eventReceiver = mChatPanel.gameObject;
+            newFace.GetComponent<LibClickEnableWidget>().functionName = "OnWidgetClick";
             // Ids are offset by 100 so ChatPanel can tell faces apart from its other widgets.
-            newFace.GetComponent<ClickEnableWidget>().mID = i + 100;
+            newFace.GetComponent<LibClickEnableWidget>().mID = i + 100;
 		}
 	}
 }

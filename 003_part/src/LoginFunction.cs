@@ -1,6 +1,5 @@
 using UnityEngine;
 using Network;
-using LoongUI;
 using UnityEngine.SocialPlatforms;
 using System.Text.RegularExpressions;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Network;
 using System.Collections.Generic;
 
 /// <summary>
@@ -12,7 +13,7 @@ public class MainPlayerTableUI : MonoBehaviour {
 	public HuPanel mHuCardPanel;
 	public QingHuPanel mQingHuPanel;
 	public SwapTongPanel mSwapTongPanel;
-	public ClickEnableWidget mOutCardButton;
+	public LibClickEnableWidget mOutCardButton;
 	public UILabel mMoneyLabel;
 	public UILabel mGameTypeLabel;
 	public UILabel mBaseMoneyLabel;

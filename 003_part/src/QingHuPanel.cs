@@ -16,9 +16,9 @@ public class QingHuPanel : MonoBehaviour {
 	public CombCard JingCard;
 	public DisplayGroup HuCardGroup;
 
-	public ClickEnableWidget ShareButton;
-	public ClickEnableWidget ReadyButton;
-	public ClickEnableWidget RetunButton;
+	public LibClickEnableWidget ShareButton;
+	public LibClickEnableWidget ReadyButton;
+	public LibClickEnableWidget RetunButton;
 
 	void Awake () {
 		ShareButton.gameObject.SetActive(true);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Network;
 
 /// <summary>
 /// Share button. It posts the saved screenshot and reports success to the server.

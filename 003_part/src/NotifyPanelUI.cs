@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NotifyPanelUI : MonoBehaviour
+{
+	public void UpdateUI()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class PlayerManager
+{
+	public PlayerManager(AvatarPlayer mainPlayer)
+	{
+	}
+}
