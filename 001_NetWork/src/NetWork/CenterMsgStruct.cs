@@ -85,4 +85,39 @@ namespace Network
 		public uint		mId;
 		public uint		mAccId;
 	};
+	//更换头像
+	public struct MSG_CLIENT2CENTER_CHANGEHEAD
+	{
+		public uint		mId;
+		public uint		mAccId;
+		public int		mHeadIndex;
+
+		public byte[] ToBytes()
+		{
+			ByteWriteStream stream = ByteWriteStream.Instance;
+			stream.Write(mId);
+			stream.Write(mAccId);
+			stream.Write(mHeadIndex);
+			return stream.PitchData();
+		}
+	};
+
+	//提交邀请码
+	public struct MSG_CLIENT2CENTER_INVITECODE
+	{
+		public uint		mId;
+		public uint		mAccId;
+		public string	strCode;
+		public string	strPassword;
+
+		public byte[] ToBytes()
+		{
+			ByteWriteStream stream = ByteWriteStream.Instance;
+			stream.Write(mId);
+			stream.Write(mAccId);
+			stream.Write(strCode);
+			stream.Write(strPassword);
+			return stream.PitchData();
+		}
+	};
 }
