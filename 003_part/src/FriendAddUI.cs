@@ -37,10 +37,9 @@ public class FriendAddUI : MonoBehaviour {
 
 	public void UpdateUI(List<AddFriendInfo> infos)
 	{
-        // Destroy takes effect at frame end, so old items still exist while the new ones are
-        // added.
         foreach (Transform element in transform)
         {
+            element.gameObject.SetActive(false);
             Destroy(element.gameObject);
         }
         GameObject item;
