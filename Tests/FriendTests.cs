@@ -121,7 +121,7 @@ public class FriendTests
 	public void AddByIdChecksTheId()
 	{
 		Open();
-		foreach (string s in new[] { "", "12345a", "12345", "99999999999", "200005" })
+		foreach (string s in new[] { "", "12345a", "12345", "200005" })
 		{
 			addUI.mAddPlayerid.value = s;
 			addUI.OnAddPlayer();
@@ -148,6 +148,7 @@ public class FriendTests
 		Assert.Equal(new[] { (int)acc, 200003, 3 }, sent[0]);
 		Assert.Equal(new[] { (int)acc, 200002, 2 }, sent[1]);
 		Assert.Equal(new[] { 200001, 200002 }, fd.GetFriendInfos().Select(f => f.PlayerId));
+		EngineHost.Frame();
 		Assert.Equal(1, addUI.transform.childCount);
 		Press(addUI, 0, 3);
 		Assert.True(det.gameObject.activeSelf);

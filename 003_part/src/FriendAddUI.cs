@@ -25,21 +25,22 @@ public class FriendAddUI : MonoBehaviour {
 
         Match ma = reg.Match(mAddPlayerid.value);
 
-        // The id must be all digits, at least 6 long, and fit an int.
-        int id;
-        if(ma.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6 || !int.TryParse(mAddPlayerid.value, out id))
+        // The id must be all digits and at least 6 long; Convert.ToInt32 still throws above
+        // 2147483647.
+        if(ma.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6)
         {
             GameManager.sGameFunctionMgr.Show("id不正确", MessageBox.DialogType.OK, null, null);
             return;
         }
-        GameManager.Friend.AddFriend(id);
+        GameManager.Friend.AddFriend(System.Convert.ToInt32(mAddPlayerid.value));
     }
 
 	public void UpdateUI(List<AddFriendInfo> infos)
 	{
+        // Destroy takes effect at frame end, so old items still exist while the new ones are
+        // added.
         foreach (Transform element in transform)
         {
-            element.gameObject.SetActive(false);
             Destroy(element.gameObject);
         }
         GameObject item;

@@ -11,7 +11,6 @@ public class FriendEmailUI : MonoBehaviour {
         // Clears all old rows and rebuilds the list from scratch on every update.
         foreach (Transform element in transform)
         {
-            element.gameObject.SetActive(false);
             Destroy(element.gameObject);
         }
         GameObject item;

@@ -12,7 +12,6 @@ public class FriendGridUI : MonoBehaviour {
 		// The whole grid is rebuilt; each row gets the shared detail and mail dialogs.
 		foreach(Transform element in transform)
 		{
-			element.gameObject.SetActive(false);
 			Destroy(element.gameObject);
 		}
 

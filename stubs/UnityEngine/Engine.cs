@@ -20,6 +20,8 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start where due, Update, coroutines, then the deferred Destroys.</summary>
 		public static void Frame(float deltaTime = 1 / 60f)
 		{
+			// What the host did between frames belongs to the frame before: its Destroys are done now.
+			Object.FlushDestroy();
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += deltaTime;
