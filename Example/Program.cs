@@ -64,7 +64,7 @@ static class Program
 		// LoginFunction.Start connects to the login server.
 		Net net = Net.msInstance;
 		MessageBox box = mgr.mMessageBox;
-		Run(() => net.GetNetState() == 0 || box.gameObject.activeSelf, 300);
+		EngineHost.RunUntil(() => net.GetNetState() == 0 || box.gameObject.activeSelf, 300, 1 / 60f, 16);
 		if (!box.gameObject.activeSelf)
 		{
 			if (register)
@@ -81,8 +81,8 @@ static class Program
 				login.mLoginCode.value = words[2];
 				loginButton.OnClick();
 			}
-			Run(() => net.GetAccID() != 0 || box.gameObject.activeSelf, 600);
-			Run(() => box.gameObject.activeSelf, 30);		// the gate: a few more frames
+			EngineHost.RunUntil(() => net.GetAccID() != 0 || box.gameObject.activeSelf, 600, 1 / 60f, 16);
+			EngineHost.RunUntil(() => box.gameObject.activeSelf, 30, 1 / 60f, 16);		// the gate: a few more frames
 		}
 
 		Console.WriteLine("dialog: " + (box.gameObject.activeSelf ? box.mText.text : "(none)"));
@@ -104,15 +104,5 @@ static class Program
 		button.eventReceiver = receiver;
 		button.functionName = function;
 		return button;
-	}
-
-	/// <summary>Runs frames, about 60 a second, until the condition holds or the frames are spent.</summary>
-	static void Run(Func<bool> done, int maxFrames)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-		{
-			EngineHost.Frame(1 / 60f);
-			System.Threading.Thread.Sleep(16);
-		}
 	}
 }
