@@ -8,6 +8,13 @@ public class AvatarPlayer : Player
 	public bool AutoOutCard;		//托管
 	public uint GameMoney;
 	public bool IsInGame;
+	private MainPlayerTableUI mTableUI;
+
+	/// <summary>The table view of this player while it is enabled, null otherwise.</summary>
+	public void SetAvatarPlayerUI(MainPlayerTableUI ui)
+	{
+		mTableUI = ui;
+	}
 
 	public void OutCard(int card)
 	{

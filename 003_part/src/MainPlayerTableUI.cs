@@ -85,15 +85,14 @@ public class MainPlayerTableUI : MonoBehaviour {
 	{
 		set{
 			// Above 10000 the value is shown in units of ten thousand with one decimal, e.g. 25000
-			// becomes "2.5万". Above 100000000 the value is divided but no label is written. The
-			// stored value is reused by TriggleQingHuPanel.
+			// becomes "2.5万", and above 100000000 in units of 亿, e.g. "1.5亿". The stored value is
+			// reused by TriggleQingHuPanel.
 			money = value;
 			if(money>100000000)
-				money /= 100000000;
+				mMoneyLabel.text = (money / 100000000).ToString("F1") + "亿";
 			else if(money > 10000)
 			{
-				money /= 10000;
-				mMoneyLabel.text = money.ToString("F1") + "万";
+				mMoneyLabel.text = (money / 10000).ToString("F1") + "万";
 			}
 			else
 				mMoneyLabel.text = money.ToString();
