@@ -10,6 +10,7 @@ public class TableTests
 	MainPlayerTableUI ui;
 	CoCardGroupManager mgr;
 	GameObject sprite, group;
+	MessageBox box;
 
 	// Fills each empty object or component field with a new child of that name, as the scene holds it.
 	static T Fill<T>(T c, int depth = 3) where T : Component
@@ -31,7 +32,7 @@ public class TableTests
 	MainPlayerTableUI Table()
 	{
 		TestKit.StartGame();
-		TestKit.Dialog();
+		box = TestKit.Dialog();
 		EngineHost.SetScreen(960, 640);
 		var pre = new GameObject("Prefabs");
 		pre.SetActive(false);
@@ -41,7 +42,7 @@ public class TableTests
 		var cg = TestKit.Add<CardGroup>("Group", pre.transform);
 		cg.mCardPrefab = sprite;
 		group = cg.gameObject;
-		var tong = Fill(TestKit.Add<TongGroup>("Tong", pre.transform));
+		var tong = Fill(TestKit.Add<TongGroup>("Tong", pre.transform), 1);
 		tong.mCardGroup.mCardPrefab = sprite;
 
 		var root = new GameObject("Table");
@@ -57,6 +58,7 @@ public class TableTests
 			g.mInsertButton = TestKit.Add<LibClickEnableWidget>("Insert", g);
 		}
 		ui.mOutCardButton = TestKit.Add<LibClickEnableWidget>("OutCardButton", ui);
+		ui.mOutCardButton.SetID(1);
 		Fill(ui);
 		ui.mSelectTongPanel.mTongGroupPrefab = tong.gameObject;
 		ui.mHuCardPanel.mHuGroup.PreGroup = group;
@@ -95,5 +97,121 @@ public class TableTests
 		Assert.Equal(new[] { 75, 80 }, Col(6));
 		Assert.Equal(new[] { 95, 105, 110 }, Col(7));
 		Assert.Equal(Dealt.OrderBy(x => x), Enumerable.Range(0, 8).SelectMany(Col).OrderBy(x => x));
+	}
+
+	[Fact]
+	public void CardsGoInAndOut()
+	{
+		Table();
+		ui.ResetCardGroup(Hand(Dealt));
+		ui.AddCard(100);
+		Assert.Equal(new[] { 95, 105, 110, 100 }, Col(7));
+		Assert.Equal(100, mgr.PeekSelectCard());
+		Assert.Equal(3 * 30 + 20, Items(7)[3].Pos);
+		ui.RemoveCard(26);
+		ui.RemoveCards(new List<int> { 0, 100, 45 });
+		Assert.Equal(new[] { 25, 27, 28 }, Col(0));
+		Assert.Equal(new[] { 0, 30, 60 }, Items(0).Select(c => c.Pos));
+		Assert.Equal(new[] { 5, 10 }, Col(1));
+		Assert.Equal(new[] { 95, 105, 110 }, Col(7));
+		Assert.Equal(Dealt.Length - 3, Enumerable.Range(0, 8).Sum(i => Col(i).Length));
+	}
+
+	[Fact]
+	public void SelectAndPlay()
+	{
+		Table();
+		uint acc = TestKit.Login();
+		ui.ResetCardGroup(Hand(Dealt));
+		ui.mOutCardButton.OnClick();
+		Assert.Equal("请点击选择要出的牌", box.mText.text);
+		Items(7)[2].gameObject.SendMessage("OnSelect", true);
+		ui.mOutCardButton.OnClick();
+		Assert.Equal("不能打出赖子", box.mText.text);
+		Items(2)[1].gameObject.SendMessage("OnSelect", true);
+		Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(i != 2, mgr.mCardGroup[i].mInsertButton.gameObject.activeSelf));
+		int card = Col(2)[1];
+		ui.mOutCardButton.OnClick();
+		Assert.False(ui.mOutCardButton.gameObject.activeSelf);
+		Assert.True(EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == 120 && m.Account == acc && BitConverter.ToInt32(m.Data, 8) == card)));
+	}
+
+	[Fact]
+	public void MoveCardsByInsertAndDrag()
+	{
+		Table();
+		ui.ResetCardGroup(Hand(Dealt));
+		Items(0)[0].gameObject.SendMessage("OnSelect", true);
+		mgr.mCardGroup[1].mInsertButton.OnClick();
+		Assert.Equal(new[] { 26, 27, 28 }, Col(0));
+		Assert.Equal(new[] { 0, 5, 10, 25 }, Col(1));
+		Assert.Equal(25, mgr.PeekSelectCard());
+		Assert.Equal(3 * 30 + 20, Items(1)[3].Pos);
+
+		UICamera.currentCamera = new GameObject("Camera").AddComponent<Camera>();
+		var item = Items(7)[0];
+		item.gameObject.SendMessage("OnPress", true);
+		EngineHost.SetPointer(300, 50);
+		item.gameObject.SendMessage("OnDrag");
+		item.gameObject.SendMessage("OnPress", false);
+		Assert.Equal(new[] { 105, 110 }, Col(7));
+		Assert.Equal(95, Col(3)[3]);
+		Assert.Equal(95, mgr.PeekSelectCard());
+	}
+
+	[Fact]
+	public void TableLabels()
+	{
+		Table();
+		string[] money = { "9999", "2.5万", "1.5亿" }, types = { "三精花牌", "五精花牌", "单别花牌", "双别花牌", "" };
+		uint[] values = { 9999, 25000, 150000000 };
+		for (int i = 0; i < 3; i++) { ui.GameMoney = values[i]; Assert.Equal(money[i], ui.mMoneyLabel.text); }
+		for (uint i = 0; i < 5; i++) { ui.GameType = i; Assert.Equal(types[i], ui.mGameTypeLabel.text); }
+		ui.BaseMoney = 5000;
+		Assert.Equal("倍率: 5000", ui.mBaseMoneyLabel.text);
+		ui.BaseMoney = 15000;
+		Assert.Equal("倍率: 1万", ui.mBaseMoneyLabel.text);
+		ui.Double = false;
+		Assert.False(ui.mDoubleBtn.activeSelf);
+		ui.Double = true;
+		Assert.True(ui.mDoubleBtn.activeSelf);
+
+		ui.mPersonalRoomId.gameObject.SetActive(false);
+		GameManager.msRoomData.mRoomId = 105;
+		ui.PersonalRoomId = 7;
+		Assert.False(ui.mPersonalRoomId.gameObject.activeSelf);
+		GameManager.msRoomData.mRoomId = 106;
+		ui.PersonalRoomId = 7;
+		Assert.True(ui.mPersonalRoomId.gameObject.activeSelf);
+		Assert.Equal("房间ID号\r\n7", ui.mPersonalRoomId.text);
+
+		ui.ResetCardGroup(Hand(Dealt));
+		ui.TriggleTongPanel(12, new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5) });
+		ui.TriggleHuPanel(new HuCardStruct { numHu = 27 }, null);
+		GameManager.msPlayerData.GetPlayerInfo().dwNumDoublecard = 1;
+		ui.Reset();
+		Assert.Empty(Col(0));
+		Assert.False(ui.mSelectTongPanel.gameObject.activeSelf || ui.mHuCardPanel.gameObject.activeSelf || ui.mOutCardButton.gameObject.activeSelf);
+		Assert.True(ui.mDoubleBtn.activeSelf);
+		GameManager.msRoomData.mRoomId = 105;
+		ui.Reset();
+		Assert.False(ui.mDoubleBtn.activeSelf);
+	}
+
+	static TongCard Tong(params int[] cards) => new TongCard { mCard = cards.ToList() };
+
+	[Fact]
+	public void TongPanelShowsTongsUntilTimeIsUp()
+	{
+		Table();
+		ui.TriggleTongPanel(12, new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5, 6) }, 1);
+		var tongs = ui.mSelectTongPanel.mGrid.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<TongGroup>()).ToArray();
+		Assert.Equal("Card_2", ui.mSelectTongPanel.mCurCard.GetComponent<UISprite>().spriteName);
+		Assert.Equal(new[] { 3, 4 }, tongs.Select(t => t.mCardGroup.transform.Cast<Transform>().Count(c => c.gameObject.activeSelf)));
+		Assert.False(tongs[1].mButton.gameObject.activeSelf);
+		EngineHost.RunUntil(() => false, 50, 1 / 60f, 0);
+		Assert.True(ui.mSelectTongPanel.gameObject.activeSelf);
+		EngineHost.RunUntil(() => false, 20, 1 / 60f, 0);
+		Assert.False(ui.mSelectTongPanel.gameObject.activeSelf);
 	}
 }
