@@ -199,6 +199,9 @@ public class TableTests
 	}
 
 	static TongCard Tong(params int[] cards) => new TongCard { mCard = cards.ToList() };
+	static CardUnion U(HuCardUnionType t, params int[] c) => new CardUnion { LinkType = t, mCard = c.ToList() };
+	static int Shown(Component c) => c.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+	static CardGroup[] Groups(Component c) => c.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<CardGroup>()).ToArray();
 
 	[Fact]
 	public void TongPanelShowsTongsUntilTimeIsUp()
@@ -207,11 +210,70 @@ public class TableTests
 		ui.TriggleTongPanel(12, new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5, 6) }, 1);
 		var tongs = ui.mSelectTongPanel.mGrid.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<TongGroup>()).ToArray();
 		Assert.Equal("Card_2", ui.mSelectTongPanel.mCurCard.GetComponent<UISprite>().spriteName);
-		Assert.Equal(new[] { 3, 4 }, tongs.Select(t => t.mCardGroup.transform.Cast<Transform>().Count(c => c.gameObject.activeSelf)));
+		Assert.Equal(new[] { 3, 4 }, tongs.Select(t => Shown(t.mCardGroup)));
 		Assert.False(tongs[1].mButton.gameObject.activeSelf);
 		EngineHost.RunUntil(() => false, 50, 1 / 60f, 0);
 		Assert.True(ui.mSelectTongPanel.gameObject.activeSelf);
 		EngineHost.RunUntil(() => false, 20, 1 / 60f, 0);
 		Assert.False(ui.mSelectTongPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PlayedCards()
+	{
+		Table();
+		var cur = Fill(TestKit.Add<CurOutCard>("Cur"));
+		EngineHost.Frame();
+		Assert.False(cur.mLeft.gameObject.activeSelf);
+		cur.SetCard(12);
+		Assert.True(cur.mLeft.gameObject.activeSelf && cur.mRight.spriteName == "Card_2");
+		GameManager.msSystemData.SetConfig(SystemData.Config.CARD_CONFIG, true);
+		cur.SetCard(111);
+		Assert.Equal("LCard_22", cur.mLeft.spriteName);
+		cur.SetCard(112);
+		Assert.False(cur.mLeft.gameObject.activeSelf || cur.mRight.gameObject.activeSelf);
+		cur.SetCard(0);
+		cur.SetCard(-1);
+		Assert.False(cur.mRight.gameObject.activeSelf);
+
+		var outed = TestKit.Add<OutedCard>("Outed");
+		outed.CardGroupPrefab = group;
+		for (int i = 0; i < 6; i++) outed.AddCard(i);
+		Assert.Equal(new[] { 40f, -40 }, Groups(outed).Select(g => g.transform.localPosition.x));
+		Assert.Equal(new[] { 5, 1 }, Groups(outed).Select(Shown));
+		outed.Clear();
+		for (int i = 0; i < 3; i++) outed.AddCard(i);
+		Assert.Equal(new[] { 3, 0 }, Groups(outed).Select(Shown));
+	}
+
+	[Fact]
+	public void ShownGroups()
+	{
+		Table();
+		var d = ui.mHuCardPanel.mHuGroup;
+		d.DiffSpace = 100;
+		d.ResetGroup(new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5) });
+		var hu = new HuCardStruct { numHu = 27, mCardUnionList = { U(HuCardUnionType.SINGLE, 50), U(HuCardUnionType.TWO, 55, 56),
+			U(HuCardUnionType.TWOLINK, 60, 65), U(HuCardUnionType.THREE, 70, 71, 72) } };
+		ui.TriggleHuPanel(hu, new List<TongCard> { Tong(0, 1, 2) });
+		Assert.Equal(new[] { 3, 1, 2, 2, 3 }, d.TipGroups.Select(Shown));
+		Assert.Equal(new[] { 0f, 100, 200, 300, 400 }, d.TipGroups.Select(g => g.transform.localPosition.x));
+		Assert.Equal("3", ui.mHuCardPanel.mNumPo.text);
+		d.ResetGroup(new List<TongCard> { Tong(7) });
+		Assert.Equal(new[] { true, false, false, false, false }, d.TipGroups.Select(g => g.gameObject.activeSelf));
+		var q = ui.mQingHuPanel.HuCardGroup;
+		q.DiffSpace = 100;
+		q.mAlignmode = DisplayGroup.AlignMode.ALIGH_RIGHT;
+		q.ResetGroup(new List<TongCard> { Tong(0), Tong(1) });
+		Assert.Equal(new[] { 0f, -100 }, q.TipGroups.Select(g => g.transform.localPosition.x));
+	}
+
+	[Fact]
+	public void SwapRequestCarriesTheAccount()
+	{
+		Table();
+		uint acc = TestKit.Login();
+		ui.SwapTong();
+		Assert.True(EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == 107 && BitConverter.ToUInt32(m.Data, 4) == acc)));
 	}
 }
