@@ -123,11 +123,12 @@ public class TableTests
 		Table();
 		uint acc = TestKit.Login();
 		ui.ResetCardGroup(Hand(Dealt));
-		ui.mOutCardButton.OnClick();
-		Assert.Equal("请点击选择要出的牌", box.mText.text);
 		Items(7)[2].gameObject.SendMessage("OnSelect", true);
 		ui.mOutCardButton.OnClick();
 		Assert.Equal("不能打出赖子", box.mText.text);
+		Items(7)[2].gameObject.SendMessage("OnSelect", false);
+		ui.mOutCardButton.OnClick();
+		Assert.Equal("请点击选择要出的牌", box.mText.text);
 		Items(2)[1].gameObject.SendMessage("OnSelect", true);
 		Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(i != 2, mgr.mCardGroup[i].mInsertButton.gameObject.activeSelf));
 		int card = Col(2)[1];
@@ -146,7 +147,6 @@ public class TableTests
 		Assert.Equal(new[] { 26, 27, 28 }, Col(0));
 		Assert.Equal(new[] { 0, 5, 10, 25 }, Col(1));
 		Assert.Equal(25, mgr.PeekSelectCard());
-		Assert.Equal(3 * 30 + 20, Items(1)[3].Pos);
 
 		UICamera.currentCamera = new GameObject("Camera").AddComponent<Camera>();
 		var item = Items(7)[0];

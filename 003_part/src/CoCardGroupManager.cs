@@ -175,8 +175,7 @@ public class CoCardGroupManager : MonoBehaviour {
 				mCardGroup[i].ShowInsertButton(i != mGruopIndex);
 			}
 
-			// Caches the selected card for PeekSelectCard. It is not reset on deselect, so it can
-			// keep an older card.
+			// Caches the selected card for PeekSelectCard; -1 again once nothing is selected.
 			mOutCard = mCardGroup[mGruopIndex].GetCard(mCardIndex);
 		}
 		else
@@ -196,6 +195,7 @@ public class CoCardGroupManager : MonoBehaviour {
 			}
 			mGruopIndex = -1;
 			mCardIndex = -1;
+			mOutCard = -1;
 		}
 	}
 	/*插牌，将选择的牌插入的另一组，按外侧插牌按钮*/ 
@@ -365,6 +365,7 @@ public class CoCardGroupManager : MonoBehaviour {
 		}
 		mGruopIndex = -1;
 		mCardIndex = -1;
+		mOutCard = -1;
 	}
 
 	void SetCheck(List<int> cards)
