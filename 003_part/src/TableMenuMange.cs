@@ -47,9 +47,7 @@ public class TableMenuMange : MonoBehaviour {
 			GameManager.msRoomData.ReqLeaveTable();
 			break;
 		case 2:
-			// IsInGame is read before the null check, so that check cannot catch a missing
-			// MainPlayer.
-			if(GameManager.MainPlayer.IsInGame && GameManager.MainPlayer != null)
+			if(GameManager.MainPlayer != null && GameManager.MainPlayer.IsInGame)
 			{
 				GameManager.MainPlayer.AutoOutCard = true;
 				mHosting.SetActive(true);
