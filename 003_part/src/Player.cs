@@ -9,4 +9,17 @@ public class Player
 	public uint Title;			//PlayerData.sTitleString的序号
 	public uint Winratio;		//胜率(百分比)
 	public uint HeadIndex;
+	private PlayerUI mPlayerUI;
+
+	/// <summary>The seat view of this player while it is enabled, null otherwise; it is shown the player.</summary>
+	public void SetPlayerUI(PlayerUI ui)
+	{
+		mPlayerUI = ui;
+		if(mPlayerUI != null)
+		{
+			mPlayerUI.PlayerName = PlayerName;
+			mPlayerUI.Sex = Sex;
+			mPlayerUI.HeadIndex = HeadIndex;
+		}
+	}
 }

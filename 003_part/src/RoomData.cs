@@ -17,6 +17,7 @@ public class RoomData
 	public uint mRoomId;
 	public uint mTableId;
 	private List<MatchInfo> mMatchInfos = new List<MatchInfo>();
+	private MatchTableUI mMatchTableUI;
 
 	public uint GetCurrentRoomId()
 	{
@@ -31,6 +32,16 @@ public class RoomData
 	public List<MatchInfo> GetMatchInofs()
 	{
 		return mMatchInfos;
+	}
+
+	/// <summary>The match bar while it is enabled, null otherwise.</summary>
+	public void SetMatchTableUI(MatchTableUI ui)
+	{
+		mMatchTableUI = ui;
+		if(mMatchTableUI != null)
+		{
+			mMatchTableUI.UpdateUI();
+		}
 	}
 
 	public void ReqLeaveTable()
