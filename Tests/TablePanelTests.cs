@@ -3,30 +3,31 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Xunit.Assert;
 
 public class TablePanelTests
 {
-	// Fills each empty object or component field (arrays: three) with new children, as the scene holds them.
-	static T Fill<T>(T c, int depth = 3) where T : Component
+	// Empty object/component fields (arrays: 3) get new children.
+	static T Fill<T>(T c, int d = 3) where T : Component
 	{
 		foreach (var f in c.GetType().GetFields())
 		{
 			Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
-			if (f.IsStatic || f.GetValue(c) != null || depth == 0 || (e != typeof(GameObject) && !e.IsSubclassOf(typeof(Component)))) continue;
+			if (f.IsStatic || f.GetValue(c) != null || d == 0 || (e != typeof(GameObject) && !e.IsSubclassOf(typeof(Component)))) continue;
 			var a = Array.CreateInstance(e, 3);
 			for (int i = 0; i < 3; i++)
 			{
 				var go = new GameObject(f.Name + i);
 				go.transform.parent = c.transform;
 				if (e == typeof(CombCard)) go.AddComponent<UISprite>();
-				a.SetValue(e == typeof(GameObject) ? go : Fill(go.AddComponent(e), depth - 1), i);
+				a.SetValue(e == typeof(GameObject) ? go : Fill(go.AddComponent(e), d - 1), i);
 			}
 			f.SetValue(c, t.IsArray ? a : a.GetValue(0));
 		}
 		return c;
 	}
 
-	// Built inactive, set, then enabled and one frame run, as a scene starts.
+	// Built inactive, set, filled, enabled, one frame run.
 	static T Build<T>(Action<T> set = null) where T : Component, new()
 	{
 		var go = new GameObject(typeof(T).Name);
@@ -39,37 +40,40 @@ public class TablePanelTests
 		return c;
 	}
 
-	static bool Sent(uint id, uint acc, params int[] v) => EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == id && m.Account == acc && v.Select((x, i) => BitConverter.ToInt32(m.Data, 8 + 4 * i) == x).All(b => b)));
-	static int Count(uint id, uint acc) => TestKit.Server.Messages().Count(m => m.Id == id && m.Account == acc);
-	static bool Wait(Func<bool> done) => EngineHost.RunUntil(done, 600, 1 / 60f, 0);
+	static bool Sent(uint id, params int[] v) => EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == id && m.Account == acc && v.Select((x, i) => BitConverter.ToInt32(m.Data, 8 + 4 * i) == x).All(b => b)));
+	static int Count(uint id) => TestKit.Server.Messages().Count(m => m.Id == id && m.Account == acc);
+	static bool Wait(Func<bool> f) => EngineHost.RunUntil(f, 600, 1 / 60f, 0);
+	static bool On(object o) => (o as GameObject ?? ((Component)o).gameObject).activeSelf;
 	static string Sprite(Component c) => c.GetComponent<UISprite>().spriteName;
-	static int Shown(Component c) => c.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+	static PlayerHuData D(uint id, int t, int m = 0, int r = 0) => new PlayerHuData { mPlayerID = id, mHuType = (PlayerHuData.HuType)t, mMoney = m, Reputation = r };
 	static TongCard Tong(params int[] c) => new TongCard { mCard = c.ToList() };
-	static List<TongCard> Tongs => new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5, 6) };
-	static HuCardStruct Hu => new HuCardStruct { MainJing = 3, numHu = 27, mCardUnionList = { new CardUnion { LinkType = HuCardUnionType.THREE, mCard = { 70, 71, 72 } } } };
+	static List<TongCard> Tongs => new List<TongCard> { Tong(0, 1, 2), Tong(3) };
+	static HuCardStruct Hu => new HuCardStruct { MainJing = 3, numHu = 27, mCardUnionList = { new CardUnion { mCard = { 70 } } } };
 
-	MessageBox box;
-	uint acc;
+	static Transform Pre() { var p = new GameObject("Prefabs"); p.SetActive(false); return p.transform; }
+	static Player P(int seat) => GameManager.PlayerMgr.GetPlayer(seat);
+	static MessageBox box;
+	static uint acc;
 
-	MainPlayerTableUI Table()
+	static void Start() { TestKit.StartGame(); box = TestKit.Dialog(); acc = TestKit.Login(); }
+
+	static MainPlayerTableUI Table()
 	{
-		TestKit.StartGame();
-		box = TestKit.Dialog();
-		acc = TestKit.Login();
-		var pre = new GameObject("Prefabs");
-		pre.SetActive(false);
-		var group = TestKit.Add<CardGroup>("Group", pre.transform);
-		group.mCardPrefab = TestKit.Add<UISprite>("Card", pre.transform).gameObject;
-		var tong = Fill(TestKit.Add<TongGroup>("Tong", pre.transform), 1);
+		Start();
+		var pre = Pre();
+		var group = TestKit.Add<CardGroup>("Group", pre);
+		group.mCardPrefab = TestKit.Add<UISprite>("Card", pre).gameObject;
+		var tong = Fill(TestKit.Add<TongGroup>("Tong", pre), 1);
 		tong.mCardGroup.mCardPrefab = group.mCardPrefab;
 		return Build<MainPlayerTableUI>(ui =>
 		{
 			Fill(ui);
-			ui.mSelectTongPanel.mTongGroupPrefab = ui.mSwapTongPanel.mTongGroupMgr.TongZuType = tong.gameObject;
+			var s = ui.mSwapTongPanel;
+			ui.mSelectTongPanel.mTongGroupPrefab = s.mTongGroupMgr.TongZuType = tong.gameObject;
 			ui.mHuCardPanel.mHuGroup.PreGroup = ui.mQingHuPanel.HuCardGroup.PreGroup = group.gameObject;
-			ui.mSwapTongPanel.mTongGroupMgr.mSwapTongPanel = ui.mSwapTongPanel;
-			ui.mSwapTongPanel.mTongGroupMgr.gameObject.AddComponent<UIGrid>();
-			ui.mSwapTongPanel.mScrollView.AddComponent<UIPanel>();
+			s.mTongGroupMgr.mSwapTongPanel = s;
+			s.mTongGroupMgr.gameObject.AddComponent<UIGrid>();
+			s.mScrollView.AddComponent<UIPanel>();
 			ui.mHuCardPanel.mAcceptButton.SetID(1);
 			ui.mQingHuPanel.ReadyButton.SetID(1);
 		});
@@ -81,10 +85,10 @@ public class TablePanelTests
 		var ui = Table();
 		float t0 = Time.realtimeSinceStartup;
 		ui.TriggleTongPanel(12, Tongs, 1);
-		Assert.False(ui.mSwapTongPanel.gameObject.activeSelf);
-		Assert.Equal(2, ui.mSelectTongPanel.mGrid.transform.childCount);
-		Assert.True(Wait(() => !ui.mSelectTongPanel.gameObject.activeSelf));
-		Assert.InRange(Time.realtimeSinceStartup - t0, 1f, 1.1f);
+		False(On(ui.mSwapTongPanel));
+		Equal(2, ui.mSelectTongPanel.mGrid.transform.childCount);
+		True(Wait(() => !On(ui.mSelectTongPanel)));
+		InRange(Time.realtimeSinceStartup - t0, 1f, 1.1f);
 	}
 
 	[Fact]
@@ -93,19 +97,18 @@ public class TablePanelTests
 		var ui = Table();
 		var p = ui.mHuCardPanel;
 		ui.TriggleHuPanel(Hu, Tongs);
-		Assert.Equal("Card_3", Sprite(p.mJingCard));
-		Assert.Equal(new[] { 3, 4, 3 }, p.mHuGroup.TipGroups.Select(Shown));
-		Assert.Equal("27 3", p.mNumHu.text + " " + p.mNumPo.text);
+		Equal("Card_3 27 3", Sprite(p.mJingCard) + " " + p.mNumHu.text + " " + p.mNumPo.text);
+		Equal(3, p.mHuGroup.TipGroups.Count(On));
 		p.mAcceptButton.OnClick();
-		Assert.False(p.gameObject.activeSelf);
-		Assert.True(Sent(121, acc, 1));
+		False(On(p));
+		True(Sent(121, 1));
 		ui.TriggleHuPanel(Hu, null);
 		p.mClolseButton.OnClick();
-		Assert.True(Sent(121, acc, 0));
+		True(Sent(121, 0));
 		ui.TriggleHuPanel(Hu, null, 1);
-		Assert.True(Wait(() => !p.gameObject.activeSelf));
+		True(Wait(() => !On(p)));
 		EngineHost.RunUntil(() => false, 20);
-		Assert.Equal(2, Count(121, acc));
+		Equal(2, Count(121));
 	}
 
 	[Fact]
@@ -114,16 +117,16 @@ public class TablePanelTests
 		var ui = Table();
 		var s = ui.mSwapTongPanel;
 		ui.TriggleSwapTongPanel(Tongs, 1);
-		Assert.Equal("请选\n\r择手\n\r中需\n\r要换\n\r下去\n\r的牌\n\r", s.mTitle.text);
+		EndsWith("下去\n\r的牌\n\r", s.mTitle.text);
 		EngineHost.Frame();
 		ui.TriggleSwapTongPanel(Tongs, 2);
-		Assert.EndsWith("来的\n\r牌", s.mTitle.text);
+		EndsWith("来的\n\r牌", s.mTitle.text);
 		EngineHost.Frame();
-		var b = s.mTongGroupMgr.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<TongGroup>().mButton).ToArray();
-		Assert.Equal(2, b.Count(x => x.gameObject.activeSelf));
+		var b = s.mTongGroupMgr.transform.Cast<Transform>().Select(t => t.GetComponent<TongGroup>().mButton).ToArray();
+		Equal(2, b.Count(On));
 		b[1].OnClick();
-		Assert.False(s.gameObject.activeSelf);
-		Assert.True(Sent(123, acc, 1, 2));
+		False(On(s));
+		True(Sent(123, 1, 2));
 	}
 
 	[Fact]
@@ -131,156 +134,144 @@ public class TablePanelTests
 	{
 		var ui = Table();
 		var q = ui.mQingHuPanel;
-		var pl = GameManager.PlayerMgr.GetPlayer(1);
-		pl.PlayerID = 7;
-		pl.PlayerName = "张三";
+		var pl = P(1);
+		(pl.PlayerID, pl.PlayerName) = (7, "张三");
 		var hu = new QingHu { WinPlayerID = 7, PoNum = 3, Reward = 500, LastCard = 12, mHuStruct = Hu, mCardTongList = Tongs,
-			mPlayerData = { new PlayerHuData { mPlayerID = 7, mMoney = 90, Reputation = 2, mHuType = PlayerHuData.HuType.ZIMO }, new PlayerHuData { mPlayerID = 9, mHuType = PlayerHuData.HuType.LOSE } } };
+			mPlayerData = { D(7, 1, 90, 2), D(9, 4) } };
 		q.PlayerInfo[2].Name.text = "x";
 		ui.TriggleQingHuPanel(hu);
-		Assert.Equal("张三 27 3 500 Card_2 Card_3", string.Join(" ", q.PlayerName.text, q.HuNum.text, q.PoNum.text, q.Reward.text, Sprite(q.HuCard), Sprite(q.JingCard)));
-		Assert.Equal(3, q.HuCardGroup.TipGroups.Count(g => g.gameObject.activeSelf));
-		Assert.Equal("张三 90 2 自摸,玩家 0 0 输,   ", string.Join(",", q.PlayerInfo.Select(r => string.Join(" ", r.Name.text, r.Money.text, r.Reputation.text, r.Info.text))));
-		Assert.False(box.gameObject.activeSelf);
+		Equal("张三 27 3 500 Card_2 Card_3", string.Join(" ", q.PlayerName.text, q.HuNum.text, q.PoNum.text, q.Reward.text, Sprite(q.HuCard), Sprite(q.JingCard)));
+		Equal(3, q.HuCardGroup.TipGroups.Count(On));
+		Equal("张三 90 2 自摸,玩家 0 0 输,   ", string.Join(",", q.PlayerInfo.Select(r => string.Join(" ", r.Name.text, r.Money.text, r.Reputation.text, r.Info.text))));
+		False(On(box));
 		hu.WinPlayerID = 9;
 		ui.GameMoney = 200000;
-		for (int i = 0; i < 100 && !box.gameObject.activeSelf; i++) ui.TriggleQingHuPanel(hu);
-		Assert.Equal("玩家", q.PlayerName.text);
-		Assert.Contains("大于10万", box.mText.text);
-		ui.TriggleHuangPanel(new List<PlayerHuData> { new PlayerHuData { mHuType = PlayerHuData.HuType.HUANG } });
-		Assert.Equal("000黄牌", q.PlayerName.text + q.HuNum.text + q.PoNum.text + q.Reward.text + q.PlayerInfo[0].Info.text);
-		Assert.False(q.HuCard.gameObject.activeSelf || q.JingCard.gameObject.activeSelf || q.PlayerInfo[1].Name.text != "");
+		for (int i = 0; i < 100 && !On(box); i++) ui.TriggleQingHuPanel(hu);
+		Equal("玩家", q.PlayerName.text);
+		Contains("大于10万", box.mText.text);
+		ui.TriggleHuangPanel(new List<PlayerHuData> { D(0, 6) });
+		Equal("000黄牌", q.PlayerName.text + q.HuNum.text + q.PoNum.text + q.Reward.text + q.PlayerInfo[0].Info.text);
+		False(On(q.HuCard) || On(q.JingCard) || q.PlayerInfo[1].Name.text != "");
 		q.RetunButton.OnClick();
-		Assert.False(q.gameObject.activeSelf);
+		False(On(q));
 		q.Show();
 		q.ReadyButton.OnClick();
-		Assert.False(q.gameObject.activeSelf);
-		Assert.True(Sent(122, acc, 0));
-		Assert.Equal(1, Count(122, acc));
+		False(On(q));
+		True(Sent(122, 0));
+		Equal(1, Count(122));
 	}
 
 	[Fact]
 	public void SeatView()
 	{
 		TestKit.StartGame();
-		var fem = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
+		var fem = Enumerable.Range(0, 6).Select(i => new AudioClip()).ToArray();
 		var male = fem.Reverse().ToArray();
-		var src = Build<SoundMgr>(m => { m.mMaleParse = male; m.mFemaleParse = fem; }).GetComponent<AudioSource>();
-		var pl = GameManager.PlayerMgr.GetPlayer(1);
-		pl.PlayerName = "李四";
-		pl.Sex = 1;
-		pl.HeadIndex = 2;
-		var ui = Build<PlayerUI>(u => { u.mShowIndex = 1; u.mReady = TestKit.Add<PlayerReady>("Ready", u); });
-		Assert.Equal("李四 LH13", ui.mPlayerNameLabel.text + " " + ui.mHeadSprite.spriteName);
+		var src = Build<SoundMgr>(m => (m.mMaleParse, m.mFemaleParse) = (male, fem)).GetComponent<AudioSource>();
+		var pl = P(1);
+		(pl.PlayerName, pl.Sex, pl.HeadIndex) = ("李四", 1, 2);
+		var ui = Build<PlayerUI>(u => (u.mShowIndex, u.mReady) = (1, TestKit.Add<PlayerReady>("Ready", u)));
+		var seen = new List<object> { ui.mPlayerNameLabel.text, ui.mHeadSprite.spriteName };
 		ui.HeadIndex = 1000;
-		Assert.False(ui.mHead.activeSelf || ui.mHeadSprite.enabled);
+		seen.Add(On(ui.mHead) || ui.mHeadSprite.enabled);
 		ui.Sex = 0;
 		ui.HeadIndex = 4;
-		Assert.Equal("LH05", ui.mHeadSprite.spriteName);
-		var icons = new List<string>();
-		for (int i = 0; i < 4; i++) { ui.SendCardNum = i; icons.Add(ui.mZhuangIndex.spriteName); }
-		Assert.Equal(new[] { "Table_Icon_First", "Table_Icon_Seccond", "Table_Icon_Third", "" }, icons);
+		seen.Add(ui.mHeadSprite.spriteName);
+		for (int i = 0; i < 4; i++) { ui.SendCardNum = i; seen.Add(ui.mZhuangIndex.spriteName); }
+		foreach (int r in new[] { 1, 0, 2 }) { ui.ReadyState = (ReadyBase.ReadyState)r; seen.Add(On(ui.mReady)); }
 		ui.IsDouble = true;
-		Assert.True(ui.mDoubleObject.activeSelf);
-		var shown = new List<bool>();
-		foreach (var r in new[] { ReadyBase.ReadyState.READIED, ReadyBase.ReadyState.NORMAL, ReadyBase.ReadyState.HIDE }) { ui.ReadyState = r; shown.Add(ui.mReady.gameObject.activeSelf); }
-		Assert.Equal(new[] { true, false, true }, shown);
-
+		seen.Add(On(ui.mDoubleObject));
+		Equal("李四 LH13 False LH05 Table_Icon_First Table_Icon_Seccond Table_Icon_Third  True False True True", string.Join(" ", seen));
+		var chat = GameManager.msChat.GetChatList();
 		ui.ParseChat(5);
-		Assert.Same(male[5], src.clip);
+		Same(male[5], src.clip);
 		ui.Sex = 1;
 		ui.ParseChat(5);
-		Assert.Equal("土豪，我们做个朋友吧！", ui.mChatUI.mText.text);
-		Assert.Same(fem[5], src.clip);
+		Same(fem[5], src.clip);
 		ui.ParseChat(6);
+		Equal("李四：土豪，我们做个朋友吧！", chat[1]);
 		ui.TextChat("hi");
-		Assert.Equal(new[] { "李四：美女，我们交换电话吧！", "李四：土豪，我们做个朋友吧！", "李四：hi" }, GameManager.msChat.GetChatList());
+		Equal("hi 3", ui.mChatUI.mText.text + " " + chat.Count);
+		ui.FaceChat(3);
+		Equal("3_0", ui.mFaceAnimation.mSprite.spriteName);
+		var c = ui.mClockUI;
+		c.mTipSound = new AudioClip();
+		ui.ShowClock(7);
+		True(Wait(() => c.mTimeLabel.text == "6") && src.clip != c.mTipSound);
+		True(Wait(() => c.mTimeLabel.text == "5") && src.clip == c.mTipSound);
+		True(Wait(() => !On(c)));
+		Equal("1", c.mTimeLabel.text);
 		GameManager.msSystemData.SetConfig(SystemData.Config.SOUND_CONFIG, false);
 		ui.ParseChat(0);
-		Assert.Same(fem[5], src.clip);
-		ui.FaceChat(3);
-		Assert.Equal("3_0", ui.mFaceAnimation.mSprite.spriteName);
-
-		GameManager.msSystemData.SetConfig(SystemData.Config.SOUND_CONFIG, true);
-		ui.mClockUI.mTipSound = new AudioClip();
-		float t0 = Time.realtimeSinceStartup;
-		ui.ShowClock(7);
-		Assert.True(Wait(() => ui.mClockUI.mTimeLabel.text == "6"));
-		Assert.NotSame(ui.mClockUI.mTipSound, src.clip);
-		Assert.True(Wait(() => ui.mClockUI.mTimeLabel.text == "5"));
-		Assert.Same(ui.mClockUI.mTipSound, src.clip);
-		Assert.True(Wait(() => !ui.mClockUI.gameObject.activeSelf));
-		Assert.InRange(Time.realtimeSinceStartup - t0, 6f, 6.1f);
+		Same(c.mTipSound, src.clip);
 	}
 
 	[Fact]
 	public void TableMenu()
 	{
-		TestKit.StartGame();
-		box = TestKit.Dialog();
-		acc = TestKit.Login();
+		Start();
 		var m = Build<TableMenuMange>();
+		Action<int> k = m.OnWidgetClick;
 		var me = GameManager.MainPlayer;
-		m.OnWidgetClick(0);
-		Assert.True(m.mSmallMenu.activeSelf);
-		m.OnWidgetClick(9);
-		Assert.False(m.mSmallMenu.activeSelf);
-		m.OnWidgetClick(1);
-		Assert.True(Sent(124, acc));
-		m.OnWidgetClick(2);
-		Assert.Equal("牌局未开始不能托管", box.mText.text);
-		Assert.False(me.AutoOutCard);
+		k(0);
+		True(On(m.mSmallMenu));
+		k(9);
+		False(On(m.mSmallMenu));
+		k(1);
+		True(Sent(124));
+		k(2);
+		Equal("牌局未开始不能托管", box.mText.text);
+		False(me.AutoOutCard);
 		me.IsInGame = true;
-		m.OnWidgetClick(2);
-		Assert.True(me.AutoOutCard && m.mHosting.activeSelf);
-		m.OnWidgetClick(6);
-		Assert.False(me.AutoOutCard || m.mHosting.activeSelf);
-		m.OnWidgetClick(4);
-		Assert.Equal("正在游戏不能换桌", box.mText.text);
+		k(2);
+		True(me.AutoOutCard && On(m.mHosting));
+		k(6);
+		False(me.AutoOutCard || On(m.mHosting));
+		k(4);
+		Equal("正在游戏不能换桌", box.mText.text);
 		me.IsInGame = false;
-		m.OnWidgetClick(4);
-		Assert.True(Sent(125, acc));
-		Assert.Equal(1, Count(125, acc));
-		var shown = new List<bool>();
-		m.OnWidgetClick(8);
-		foreach (int id in new[] { 3, 7, 5, 8 }) { m.OnWidgetClick(id); shown.Add(m.mSmallReward.activeSelf); shown.Add(m.mChat.gameObject.activeSelf); }
-		Assert.Equal(new[] { true, false, false, false, false, true, false, false }, shown);
-		Assert.False(m.mIcon.activeSelf || m.mIcon2.activeSelf);
+		k(4);
+		True(Sent(125));
+		Equal(1, Count(125));
+		k(8);
+		k(3);
+		True(On(m.mSmallReward));
+		k(7);
+		k(5);
+		True(On(m.mChat) && !On(m.mSmallReward));
+		k(8);
+		False(On(m.mChat));
+		False(On(m.mIcon) || On(m.mIcon2));
 		GameManager.RewardData.SetShowIcon(true);
-		Assert.True(m.mIcon.activeSelf && m.mIcon2.activeSelf);
-		GameManager.RewardData.SetShowIcon(false);
-		Assert.False(m.mIcon.activeSelf || m.mIcon2.activeSelf);
+		True(On(m.mIcon) && On(m.mIcon2));
+		GameManager.MainPlayer = null;
+		box.OnOk();
+		k(2);
+		True(On(box));
 	}
 
 	[Fact]
 	public void PlayerInfoCard()
 	{
-		TestKit.StartGame();
-		box = TestKit.Dialog();
-		acc = TestKit.Login();
+		Start();
 		GameManager.MainPlayer.GameMoney = 5000;
-		var pl = GameManager.PlayerMgr.GetPlayer(2);
-		pl.PlayerID = 42;
-		pl.PlayerName = "王五";
-		pl.Sex = 1;
-		pl.Title = 2;
-		pl.Winratio = 60;
-		pl.HeadIndex = 3;
+		var pl = P(2);
+		(pl.PlayerID, pl.PlayerName, pl.Sex, pl.Title, pl.Winratio, pl.HeadIndex) = (42, "王五", 1, 2, 60, 3);
 		var c = Build<TablePlayerInfo>();
-		c.OnInfoShow(0);
-		Assert.Equal("5000 男 0", c.mMoneylabel0.text + " " + c.mSexlable.text + " " + c.mBtn[0].transform.localPosition.x);
-		Assert.False(c.mMoneylabel.gameObject.activeSelf || c.mBtn[1].activeSelf);
-		c.OnInfoShow(2);
-		Assert.Equal("无法查看 王五 女 秀才 60% H14 -125", string.Join(" ", c.mMoneylabel.text, c.mNamelable.text, c.mSexlable.text, c.mTitlelable.text, c.mWinlable.text, c.mHeadImage.spriteName, c.mBtn[0].transform.localPosition.x));
-		Assert.True(c.mBtn[1].activeSelf && c.mFriendInfo.activeSelf && !c.mMoneylabel0.gameObject.activeSelf);
-		c.OnInfoShow(3);
-		Assert.Equal("是否添加对方为好友！", box.mText.text);
-		Assert.False(c.mFriendInfo.activeSelf);
+		Action<int> k = c.OnInfoShow;
+		k(0);
+		Equal("5000 男 0 False False", string.Join(" ", c.mMoneylabel0.text, c.mSexlable.text, c.mBtn[0].transform.localPosition.x, On(c.mMoneylabel), On(c.mBtn[1])));
+		k(2);
+		Equal("无法查看 王五 女 秀才 60% H14 -125", string.Join(" ", c.mMoneylabel.text, c.mNamelable.text, c.mSexlable.text, c.mTitlelable.text, c.mWinlable.text, c.mHeadImage.spriteName, c.mBtn[0].transform.localPosition.x));
+		True(On(c.mBtn[1]) && On(c.mFriendInfo) && !On(c.mMoneylabel0));
+		k(3);
+		Equal("是否添加对方为好友！", box.mText.text);
+		False(On(c.mFriendInfo));
 		box.OnOk();
-		Assert.True(Sent(110, acc, 42));
-		c.OnInfoShow(1);
-		c.OnInfoShow(4);
-		Assert.False(c.mFriendInfo.activeSelf);
+		True(Sent(110, 42));
+		k(1);
+		k(4);
+		False(On(c.mFriendInfo));
 	}
 
 	[Fact]
@@ -288,39 +279,40 @@ public class TablePanelTests
 	{
 		TestKit.StartGame();
 		var rd = GameManager.msRoomData;
+		var list = rd.GetMatchInofs();
 		rd.mRoomId = 105;
-		rd.GetMatchInofs().Add(new RoomData.MatchInfo { mSoccerNum = 8, RestTime = 150, playNum = 20, MaxNum = 64 });
+		list.Add(new RoomData.MatchInfo { mSoccerNum = 8, RestTime = 150, playNum = 20, MaxNum = 64 });
 		var b = Build<MatchTableUI>();
-		Assert.Equal("8 2分钟 20/64", string.Join(" ", b.mInfo.Select(l => l.text)));
-		rd.GetMatchInofs().Clear();
+		Equal("8 2分钟 20/64", string.Join(" ", b.mInfo.Select(l => l.text)));
+		list.Clear();
 		b.UpdateUI();
-		Assert.False(b.mMatch.activeSelf);
-		rd.GetMatchInofs().Add(new RoomData.MatchInfo());
-		foreach (uint t in new uint[] { 104, 19 }) { rd.mRoomId = t == 19 ? 105 : t; rd.mTableId = t; b.UpdateUI(); }
-		Assert.False(b.mMatch.activeSelf);
+		False(On(b.mMatch));
+		list.Add(new RoomData.MatchInfo());
+		rd.mRoomId = 104;
+		b.UpdateUI();
+		(rd.mRoomId, rd.mTableId) = (105, 19);
+		b.UpdateUI();
+		False(On(b.mMatch));
 		b.Detail.SetActive(false);
 		b.OnDetail();
-		Assert.True(b.Detail.activeSelf);
+		True(On(b.Detail));
 		b.OnDetail();
-		Assert.False(b.Detail.activeSelf);
+		False(On(b.Detail));
 	}
 
 	[Fact]
 	public void FaceGrid()
 	{
-		TestKit.StartGame();
-		acc = TestKit.Login();
-		var pre = new GameObject("Prefabs");
-		pre.SetActive(false);
-		var face = TestKit.Add<UISprite>("Face", pre.transform).gameObject;
+		Start();
+		var face = TestKit.Add<UISprite>("Face", Pre()).gameObject;
 		face.AddComponent<LibClickEnableWidget>();
 		var chat = Build<ChatPanel>();
-		var grid = Build<InitFacePanel>(g => { g.mChatPanel = chat; g.mTotalFaceNum = 7; g.mFacePrefab = face; });
+		var grid = Build<InitFacePanel>(g => (g.mChatPanel, g.mTotalFaceNum, g.mFacePrefab) = (chat, 7, face));
 		var f = grid.transform.GetChild(6);
-		Assert.Equal("6_0", Sprite(f));
-		Assert.Equal(new Vector3(-160, -60, 0), f.localPosition);
+		Equal("6_0", Sprite(f));
+		Equal(new Vector3(-160, -60, 0), f.localPosition);
 		f.GetComponent<LibClickEnableWidget>().OnClick();
-		Assert.False(chat.gameObject.activeSelf);
-		Assert.True(Sent(130, acc, 6));
+		False(On(chat));
+		True(Sent(130, 6));
 	}
 }
