@@ -11,7 +11,7 @@ public class Player
 	public uint HeadIndex;
 	private PlayerUI mPlayerUI;
 
-	/// <summary>The seat view of this player while it is enabled, null otherwise; it is shown the player.</summary>
+	/// <summary>The seat view of this player while it is enabled, null otherwise; it shows the player's name, sex and head.</summary>
 	public void SetPlayerUI(PlayerUI ui)
 	{
 		mPlayerUI = ui;
