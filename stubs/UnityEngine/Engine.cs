@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> sObjects = new List<GameObject>();
 		internal static readonly List<Object> sToDestroy = new List<Object>();
-		public static int FrameCount;
 
 		/// <summary>Runs one frame: Start where due, Update, coroutines, then the deferred Destroys.</summary>
 		public static void Frame(float deltaTime = 1 / 60f)
@@ -25,7 +24,6 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += deltaTime;
-			FrameCount++;
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
 				if (!mb.IsRunning) continue;
@@ -76,7 +74,6 @@ namespace UnityEngine
 			sToDestroy.Clear();
 			Time.time = Time.realtimeSinceStartup = Time.deltaTime = 0;
 			Time.timeScale = 1;
-			FrameCount = 0;
 		}
 
 		static List<MonoBehaviour> LiveBehaviours()
@@ -99,7 +96,7 @@ namespace UnityEngine
 			if (obj != null && !EngineHost.sToDestroy.Contains(obj)) EngineHost.sToDestroy.Add(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
+		internal static void DestroyImmediate(Object obj)
 		{
 			if (obj is GameObject go) go.DestroyNow();
 			else if (obj is Component c) c.gameObject.RemoveComponent(c);
@@ -513,7 +510,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -530,14 +526,12 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider { }
 
-	/// <summary>An orthographic camera looking straight at the scene: screen pixels map to world units by Scale.</summary>
+	/// <summary>A camera looking straight at the scene: one screen pixel is one world unit.</summary>
 	public class Camera : Behaviour
 	{
-		public float Scale = 1;
-
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			return new Vector3(position.x * Scale, position.y * Scale, position.z);
+			return position;
 		}
 	}
 
@@ -545,26 +539,15 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 
-	/// <summary>Plays a clip: there is no sound device, so playing only records the clip and the time.</summary>
+	/// <summary>Plays a clip: there is no sound device, so playing only records the clip last played.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
-		public bool isPlaying { get { return clip != null && Time.realtimeSinceStartup >= mStartTime && mStartTime >= 0; } }
-		float mStartTime = -1;
-
-		public void Play()
-		{
-			mStartTime = Time.realtimeSinceStartup;
-		}
 
 		public void PlayOneShot(AudioClip one)
 		{
 			clip = one;
-			Play();
 		}
-
-		public void Stop() { mStartTime = -1; }
 	}
 }
 

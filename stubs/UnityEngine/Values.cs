@@ -61,7 +61,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, string> sValues = new Dictionary<string, string>();
 		public static void SetString(string key, string value) { sValues[key] = value; }
-		public static string GetString(string key) { return sValues.TryGetValue(key, out string v) ? v : string.Empty; }
 	}
 
 	public static class Application
@@ -87,21 +86,14 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			mTask = new HttpClient().GetStringAsync(url);
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return mTask.IsCompleted; } }
 
 		public string text
 		{
 			get { return mTask.IsCompletedSuccessfully ? mTask.Result : string.Empty; }
-		}
-
-		public string error
-		{
-			get { return mTask.IsFaulted ? mTask.Exception.GetBaseException().Message : null; }
 		}
 	}
 }
