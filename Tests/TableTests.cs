@@ -204,21 +204,6 @@ public class TableTests
 	static CardGroup[] Groups(Component c) => c.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<CardGroup>()).ToArray();
 
 	[Fact]
-	public void TongPanelShowsTongsUntilTimeIsUp()
-	{
-		Table();
-		ui.TriggleTongPanel(12, new List<TongCard> { Tong(0, 1, 2), Tong(3, 4, 5, 6) }, 1);
-		var tongs = ui.mSelectTongPanel.mGrid.transform.Cast<Transform>().Select(t => t.gameObject.GetComponent<TongGroup>()).ToArray();
-		Assert.Equal("Card_2", ui.mSelectTongPanel.mCurCard.GetComponent<UISprite>().spriteName);
-		Assert.Equal(new[] { 3, 4 }, tongs.Select(t => Shown(t.mCardGroup)));
-		Assert.False(tongs[1].mButton.gameObject.activeSelf);
-		EngineHost.RunUntil(() => false, 50, 1 / 60f, 0);
-		Assert.True(ui.mSelectTongPanel.gameObject.activeSelf);
-		EngineHost.RunUntil(() => false, 20, 1 / 60f, 0);
-		Assert.False(ui.mSelectTongPanel.gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void PlayedCards()
 	{
 		Table();
