@@ -66,9 +66,9 @@ public class FriendTests
 	// Requests of that id sent: ints after the id.
 	List<int[]> Sent(uint id, int n)
 	{
-		Func<List<byte[]>> got = () => TestKit.Server.Messages().Where(m => m.Id == id && m.Account == acc).Select(m => m.Data).ToList();
-		Assert.True(EngineHost.RunUntil(() => got().Count >= n));
-		return got().Select(d => Enumerable.Range(1, d.Length / 4 - 1).Select(i => BitConverter.ToInt32(d, 4 * i)).ToArray()).ToList();
+		List<byte[]> got = TestKit.Sent(id, acc, n);
+		Assert.True(got.Count >= n);
+		return got.Select(d => Enumerable.Range(1, d.Length / 4 - 1).Select(i => BitConverter.ToInt32(d, 4 * i)).ToArray()).ToList();
 	}
 
 	static float[] Ys(Component ui) => Enumerable.Range(0, ui.transform.childCount).Select(i => ui.transform.GetChild(i).localPosition.y).ToArray();

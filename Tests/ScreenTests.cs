@@ -36,13 +36,6 @@ public class ScreenTests
 		return item;
 	}
 
-	/// <summary>The messages of this id the account sent, as the server got them.</summary>
-	static System.Collections.Generic.List<gs::GameServer.Received> Sent(uint msg, uint acc)
-	{
-		TestKit.Server.WaitFor(msg, 2000);
-		return TestKit.Server.Messages().FindAll(m => m.Id == msg && m.Account == acc);
-	}
-
 	[Fact]
 	public void PasswordRecovery()
 	{
@@ -79,14 +72,14 @@ public class ScreenTests
 		cm.mInput[3].value = "abc";
 		L.Press(cm, "OnReset");
 		Assert.True(GameManager.sGameFunctionMgr.mProcess.activeSelf);
-		Assert.Single(Sent(98, id));
+		Assert.Single(TestKit.Sent(98, id));
 		EngineHost.Frame(48f);
 		Assert.Equal("获取验证", label.text);
 		Assert.True(collider.enabled);
 		cm.mLevel = 1;
 		L.Press(cm, "OnIdentify");
-		Assert.True(EngineHost.RunUntil(() => Sent(96, id).Count == 2));
-		Assert.Equal(new uint[] { 0, id }, Sent(96, id).ConvertAll(m => BitConverter.ToUInt32(m.Data, 4)));
+		Assert.Equal(2, TestKit.Sent(96, id, 2).Count);
+		Assert.Equal(new uint[] { 0, id }, TestKit.Sent(96, id).ConvertAll(m => BitConverter.ToUInt32(m, 4)));
 	}
 
 	[Fact]
@@ -102,7 +95,7 @@ public class ScreenTests
 		cc.mPassword.value = "P456";
 		L.Press(cc, "OnCommit");
 		Assert.Equal("信息已提交，验证成功后，系统将直接发放奖励", L.Box.mText.text);
-		Assert.Single(Sent(101, id));
+		Assert.Single(TestKit.Sent(101, id));
 		Assert.True(cc.mCode.value == "" && cc.mPassword.value == "" && !cc.gameObject.activeSelf);
 	}
 
@@ -118,12 +111,12 @@ public class ScreenTests
 		L.Press(hs, "OnHead5");
 		L.Press(hs, "OnChangeHead");
 		Assert.False(hs.gameObject.activeSelf);
-		Assert.Equal(2, BitConverter.ToInt32(Sent(100, id)[0].Data, 8));
+		Assert.Equal(2, BitConverter.ToInt32(TestKit.Sent(100, id)[0], 8));
 		hs.gameObject.SetActive(true);
 		L.Press(hs, "OnBack");
 		Assert.False(hs.gameObject.activeSelf);
 		EngineHost.RunUntil(() => false, 20);
-		Assert.Single(Sent(100, id));
+		Assert.Single(TestKit.Sent(100, id));
 	}
 
 	[Fact]
@@ -140,7 +133,7 @@ public class ScreenTests
 		Assert.True(sd.IsConfigOpen(SystemData.Config.SOUND_CONFIG) && sd.IsConfigOpen(SystemData.Config.CARD_CONFIG));
 		uint id = TestKit.Login();
 		sd.CommitFeedBack("t", "c");
-		Assert.Single(Sent(82, id));
+		Assert.Single(TestKit.Sent(82, id));
 	}
 
 	static NoticeInfo NoticePanel()
@@ -199,7 +192,7 @@ public class ScreenTests
 		EngineHost.Frame();
 		Assert.True(File.Exists(Application.persistentDataPath + "/Screenshot.png"));
 		share.gameObject.SendMessage("OnClick");
-		Assert.Equal(id, BitConverter.ToUInt32(Assert.Single(Sent(91, id)).Data, 4));
+		Assert.Equal(id, BitConverter.ToUInt32(Assert.Single(TestKit.Sent(91, id)), 4));
 	}
 
 	[Fact]

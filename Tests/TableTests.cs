@@ -134,7 +134,7 @@ public class TableTests
 		int card = Col(2)[1];
 		ui.mOutCardButton.OnClick();
 		Assert.False(ui.mOutCardButton.gameObject.activeSelf);
-		Assert.True(EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == 120 && m.Account == acc && BitConverter.ToInt32(m.Data, 8) == card)));
+		Assert.Equal(card, BitConverter.ToInt32(Assert.Single(TestKit.Sent(120, acc)), 8));
 	}
 
 	[Fact]
@@ -259,6 +259,6 @@ public class TableTests
 		Table();
 		uint acc = TestKit.Login();
 		ui.SwapTong();
-		Assert.True(EngineHost.RunUntil(() => TestKit.Server.Messages().Any(m => m.Id == 107 && BitConverter.ToUInt32(m.Data, 4) == acc)));
+		Assert.Equal(acc, BitConverter.ToUInt32(Assert.Single(TestKit.Sent(107, acc)), 4));
 	}
 }

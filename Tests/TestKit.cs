@@ -1,4 +1,5 @@
 extern alias gs;
+using System.Collections.Generic;
 using System.IO;
 using Network;
 using UnityEngine;
@@ -70,6 +71,14 @@ static class TestKit
 		mgr.mProcess = mgr.mProcessText.gameObject;
 		mgr.mProcess.SetActive(false);
 		return mgr.mMessageBox;
+	}
+
+	/// <summary>The requests of that id the account has sent, once n of them reached the server (or time ran out).</summary>
+	public static List<byte[]> Sent(uint id, uint account, int n = 1)
+	{
+		System.Func<List<byte[]>> got = () => Server.Messages().FindAll(m => m.Id == id && m.Account == account).ConvertAll(m => m.Data);
+		EngineHost.RunUntil(() => got().Count >= n);
+		return got();
 	}
 
 	/// <summary>Connects and logs in a new account (the server registers an unknown name); gives its id.</summary>

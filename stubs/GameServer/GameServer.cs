@@ -76,17 +76,6 @@ namespace GameServer
 
         public List<Received> Messages() { lock (sync) return new List<Received>(received); }
 
-        public bool WaitFor(uint id, int timeoutMs)
-        {
-            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
-            while (true)
-            {
-                lock (sync) if (received.Exists(r => r.Id == id)) return true;
-                if (DateTime.UtcNow >= end) return false;
-                Thread.Sleep(20);
-            }
-        }
-
         static TcpListener Listen(int port)
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, port);
