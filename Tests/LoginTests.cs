@@ -40,9 +40,9 @@ static class L
 	}
 
 	/// <summary>A new game with the dialog and the login screen, connected by LoginFunction.Start.</summary>
-	public static LoginFunction Scene()
+	public static LoginFunction Scene(uint version = 1)
 	{
-		TestKit.StartGame();
+		TestKit.StartGame(null, version);
 		Box = TestKit.Dialog();
 		LoginFunction lf = Screen();
 		EngineHost.Frame();
@@ -67,7 +67,6 @@ static class L
 class Other : NetWork.NetDriver
 {
 	public bool Up, Kicked;
-	public int Version;
 
 	public Other()
 	{
@@ -81,8 +80,6 @@ class Other : NetWork.NetDriver
 	public bool Wait(Func<bool> done) { return L.Run(() => { Service(); return done(); }); }
 	public override void OnConnectLoginServerSucessful() { Up = true; }
 	public override void OnKickPlayer() { Kicked = true; }
-	public override void OnCheckVersionSucessful() { Version = 1; }
-	public override void OnCheckVersionFailed() { Version = -1; }
 }
 
 public class LoginTests
@@ -138,17 +135,17 @@ public class LoginTests
 		L.Press(lf, "OnRegisterOk");
 		Assert.True(L.Shows("帐户名已存在，请重新输入"));
 
-		lf = L.Scene();
-		L.Press(lf, "OnQuikeRegister");
-		Assert.Equal(0u, typeof(NetWork.NetDriver).GetField("m_dwAccountType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Net.msInstance));
-		Assert.True(L.Online());
-	}
-
-	[Fact]
-	public void UnknownAccountIsRegistered()
-	{
-		L.LogIn(L.Scene(), L.Name(), "pw1");
-		Assert.True(L.Online());
+		// Two one-tap registers, as from two devices: each is logged in with an account of its own.
+		uint first = 0;
+		for (int i = 0; i < 2; i++)
+		{
+			lf = L.Scene();
+			L.Press(lf, "OnQuikeRegister");
+			Assert.Equal(0u, typeof(NetWork.NetDriver).GetField("m_dwAccountType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Net.msInstance));
+			Assert.True(L.Online());
+			Assert.NotEqual(first, Net.msInstance.GetAccID());
+			first = Net.msInstance.GetAccID();
+		}
 	}
 
 	[Fact]
@@ -172,17 +169,16 @@ public class LoginTests
 		other.Release();
 	}
 
+	/// <summary>An unknown name is registered and logged in; a client version the server does not accept is told so.</summary>
 	[Fact]
 	public void VersionCheck()
 	{
-		TestKit.StartGame();
-		Other other = new Other();
-		other.SetVersion(1);
-		other.ReqCheckVersion();
-		Assert.True(other.Wait(() => other.Version == 1));
-		other.SetVersion(2);
-		other.ReqCheckVersion();
-		Assert.True(other.Wait(() => other.Version == -1));
-		other.Release();
+		L.LogIn(L.Scene(2), L.Name(), "pw1");
+		Assert.True(L.Online());
+		Assert.True(L.Shows("游戏版本已过期，请更新到最新版本"));
+		L.LogIn(L.Scene(), L.Name(), "pw1");
+		Assert.True(L.Online());
+		EngineHost.RunUntil(() => false, 20);
+		Assert.False(L.Box.gameObject.activeSelf);
 	}
 }

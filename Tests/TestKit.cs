@@ -36,8 +36,8 @@ static class TestKit
 		return dir;
 	}
 
-	/// <summary>A new scene whose first object is GameManager, set to the server stand-in.</summary>
-	public static GameManager StartGame(string dataPath = null)
+	/// <summary>A new scene whose first object is GameManager, set to the server stand-in and the client version.</summary>
+	public static GameManager StartGame(string dataPath = null, uint version = 1)
 	{
 		if (Net.msInstance != null) Net.msInstance.Release();
 		EngineHost.Reset();
@@ -46,6 +46,7 @@ static class TestKit
 		go.SetActive(false);
 		GameManager gm = go.AddComponent<GameManager>();
 		gm.mLoginPort = Server.LoginPort;
+		gm.mVersion = version;
 		go.SetActive(true);
 		return gm;
 	}

@@ -46,6 +46,16 @@ namespace Network
 			}
 		}
 
+		public override void OnConnectGateServerSucessful()
+		{
+			ReqCheckVersion();
+		}
+
+		public override void OnCheckVersionFailed()
+		{
+			Show("游戏版本已过期，请更新到最新版本");
+		}
+
 		public override void OnLoginFailed(uint dwErrorCode)
 		{
 			Show("帐户名或密码错误");

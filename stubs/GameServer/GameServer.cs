@@ -1,4 +1,4 @@
-// Stand-in for the game's login and gate servers (not the real server): accounts in memory, login with gate info, version check, gate auth against the handed-out session, kick of an older connection, every other message logged and kept for tests; plus a tiny HTTP server for the notice page.
+// Stand-in for the game's login and gate servers (not the real server): accounts in memory (a one-tap register makes a new one each time), login with gate info, version check, gate auth against the handed-out session, kick of an older connection, every other message logged and kept for tests; plus a tiny HTTP server for the notice page.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -22,7 +22,7 @@ namespace GameServer
 
     public class Server
     {
-        class Conn { public Socket Socket; public bool Gate; public uint Account; }
+        class Conn { public Socket Socket; public bool Gate; public uint Account; public Account Quick; }
         class Account { public uint Id; public string Password; }
 
         readonly int wantLogin, wantGate, wantHttp;
@@ -173,12 +173,14 @@ namespace GameServer
         {
             string name = r.AccName ?? "";
             uint result = 1, accId = 0;
+            bool quick = r.dwAccountType == 0;    // one-tap: a new account each time, logged in by this connection's next type 0 login
             lock (sync)
             {
-                if (!accounts.ContainsKey(name))
+                if (quick || !accounts.ContainsKey(name))
                 {
                     accId = nextAccount++;
-                    accounts[name] = new Account { Id = accId, Password = r.cPwdSession ?? "" };
+                    Account acc = new Account { Id = accId, Password = r.cPwdSession ?? "" };
+                    if (quick) c.Quick = acc; else accounts[name] = acc;
                     result = 0;
                 }
             }
@@ -193,7 +195,7 @@ namespace GameServer
             uint session = 0;
             lock (sync)
             {
-                accounts.TryGetValue(name, out acc);
+                if (a.m_iLoginType == 0 && c.Quick != null) acc = c.Quick; else accounts.TryGetValue(name, out acc);
                 if (acc != null && acc.Password == (a.cPwdSession ?? ""))
                 {
                     session = (uint)random.Next(1, int.MaxValue);
