@@ -22,6 +22,8 @@ static class TestKit
 		{
 			if (sServer == null)
 			{
+				// The test thread blocks a pool thread while sockets spin on both cores; the pool then holds back the connects' callbacks.
+				System.Threading.ThreadPool.SetMinThreads(16, 16);
 				sServer = new gs::GameServer.Server(0, 0, 0, Path.Combine(RepoRoot(), "stubs/GameServer/notice.txt"), 1);
 				sServer.Start();
 			}

@@ -244,9 +244,8 @@ namespace GameServer
             if (older != null)
             {
                 Log($"kick account {g.dwAccID} (older gate connection)");
-                // Kick: id and account in the AUTH_ACK layout; the client only reads the id.
+                // Kick: id and account in the AUTH_ACK layout; the client only reads the id, and releases its socket itself.
                 Send(older, new MSG_CLIENT2LOGIN_AUTH_ACK { m_id = (uint)CLIENT_CATEGORY.CLIENT2GATE_KICK_USER_CMD, dwAccID = g.dwAccID });
-                Close(older);
             }
         }
 
