@@ -63,7 +63,7 @@ public class ScreenTests
 		EngineHost.Frame(12.4f);
 		Assert.Equal("重发48s", label.text);
 		Assert.False(collider.enabled);
-		foreach (string[] c in new[] { new[] { "", "", "", "手机号或验证码不能为空" }, new[] { "1234", "ab", "ab", "请输入三位以上的密码" }, new[] { "1234", "abc", "abd", "两次输入的密码不同" } })
+		foreach (string[] c in new[] { new[] { "", "", "", "手机号或验证码不能为空" }, new[] { "12a", "abc", "abc", "请输入正确的验证码" }, new[] { "1234", "ab", "ab", "请输入三位以上的密码" }, new[] { "1234", "abc", "abd", "两次输入的密码不同" } })
 		{
 			for (int i = 1; i < 4; i++) cm.mInput[i].value = c[i - 1];
 			L.Press(cm, "OnReset");
@@ -76,6 +76,8 @@ public class ScreenTests
 		EngineHost.Frame(48f);
 		Assert.Equal("获取验证", label.text);
 		Assert.True(collider.enabled);
+		L.Press(cm, "OnReset");
+		Assert.Equal(2, TestKit.Sent(98, id, 2).Count);
 		cm.mLevel = 1;
 		L.Press(cm, "OnIdentify");
 		Assert.Equal(2, TestKit.Sent(96, id, 2).Count);
@@ -176,6 +178,11 @@ public class ScreenTests
 		NoticePanel();
 		Assert.True(L.Shows("您的网络环境异常，请稍候重试"));
 		down.Stop();
+		// The request fails: the notices the game already holds are listed.
+		ni = NoticePanel();
+		GameManager.msSystemData.GetNotifyData().Add(new SystemData.NotifyData { Type = 1, strTitle = "冬季活动" });
+		Assert.True(L.Run(() => ni.mItem[0].gameObject.activeSelf));
+		Assert.Equal("冬季活动", ni.mItem[0].mTitle.text);
 	}
 
 	[Fact]

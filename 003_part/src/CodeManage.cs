@@ -8,6 +8,7 @@ public class CodeManage : MonoBehaviour {
 	public UIInput[] mInput;
 	public UILabel mIdentifylabel;
 	private bool mIsGetIdentify = false;
+	private bool mHasCode = false;		/* a code was requested; stays after the cooldown ends */
 	private float waitTime = 60f;
 	private float currenttime = 0;
 
@@ -33,6 +34,7 @@ public class CodeManage : MonoBehaviour {
 		mIdentifylabel.parent.GetComponent<BoxCollider>().enabled = true;
 		mIdentifylabel.text = "获取验证";
 		mIsGetIdentify = false;
+		mHasCode = false;
 		waitTime = 60f;
 		currenttime = 0f;
 	}
@@ -93,22 +95,29 @@ public class CodeManage : MonoBehaviour {
 		// Starts the 60-second cooldown that Update counts down; further taps are ignored until it
 		// ends.
 		mIsGetIdentify = true;
+		mHasCode = true;
 		currenttime = 0;
 	}
 	
 	public void OnReset()
 	{
-		if(!mIsGetIdentify)
+		if(!mHasCode)
 		{
 			GameManager.sGameFunctionMgr.Show("请先获取验证码",MessageBox.DialogType.OK,null,null);
 			return;
 		}
 		
-		// The code must be numeric, as Convert.ToUInt32 below throws on non-digits or values over
-		// 4294967295.
 		if(mInput[0].value == string.Empty||mInput[1].value == string.Empty)
 		{
 			GameManager.sGameFunctionMgr.Show("手机号或验证码不能为空",MessageBox.DialogType.OK,null,null);
+			return;
+		}
+		
+		// The code must be a number from 0 to 4294967295.
+		uint code;
+		if(!uint.TryParse(mInput[1].value, out code))
+		{
+			GameManager.sGameFunctionMgr.Show("请输入正确的验证码",MessageBox.DialogType.OK,null,null);
 			return;
 		}
 		
@@ -134,7 +143,7 @@ public class CodeManage : MonoBehaviour {
         else
             reg.mACCID = Net.msInstance.GetAccID();
 		reg.mPhonenum = mInput[0].value;
-		reg.mBoundstr = Convert.ToUInt32(mInput[1].value);
+		reg.mBoundstr = code;
 		reg.passWord = mInput[2].value;
 		byte[] preg = reg.ToBytes ();
 		Net.msInstance.SendMessage (preg, preg.Length);

@@ -25,14 +25,14 @@ public class FriendAddUI : MonoBehaviour {
 
         Match ma = reg.Match(mAddPlayerid.value);
 
-        // The id must be all digits and at least 6 long; Convert.ToInt32 still throws above
-        // 2147483647.
-        if(ma.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6)
+        // The id must be all digits, at least 6 long and no more than 2147483647.
+        int id;
+        if(ma.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6 || !int.TryParse(mAddPlayerid.value, out id))
         {
             GameManager.sGameFunctionMgr.Show("id不正确", MessageBox.DialogType.OK, null, null);
             return;
         }
-        GameManager.Friend.AddFriend(System.Convert.ToInt32(mAddPlayerid.value));
+        GameManager.Friend.AddFriend(id);
     }
 
 	public void UpdateUI(List<AddFriendInfo> infos)

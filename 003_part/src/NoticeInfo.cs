@@ -32,7 +32,8 @@ public class NoticeInfo : MonoBehaviour {
         WWW www = new WWW("http://notice.example/Info/info.html");
         yield return www;
         string[] infos = www.text.Split('-');
-        if(infos.Length != 0)
+        // A failed request or an empty body lists the notices already held.
+        if(www.text != string.Empty)
         {
             // Status "2" shows a network error and stops with no notices listed.
             if(infos[0] == "2")
