@@ -102,6 +102,16 @@ public class LoginTests
 		L.LogIn(lf, name, "pass1");
 		Assert.True(L.Online());
 		Assert.Equal(id, Net.msInstance.GetAccID());
+
+		// A socket that connects before it is given a receiver.
+		System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		listener.Start();
+		NetWork.NetSocket socket = new NetWork.NetSocket();
+		socket.Connect("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+		listener.AcceptSocket();
+		EngineHost.RunUntil(() => { socket.Update(); return false; }, 40);
+		socket.Release();
+		listener.Stop();
 	}
 
 	[Fact]

@@ -52,15 +52,15 @@ public class StreamTests
 		Assert.False(f.Open("save", "r"));
 		Assert.True(f.CreateFile("save"));
 		Assert.True(f.Open("save", "w"));
-		f.Write(true); f.Write(-5); f.Write(9u); f.Write("name1");
+		f.Write(true); f.Write(-5); f.Write(9u); f.Write("name牌");
 		f.Close();
 		Assert.True(f.Open("save", "r"));
 		f.Write(1);
 		bool bl; int n; uint u; string s;
 		f.Read(out bl); f.Read(out n); f.Read(out u); f.Read(out s);
 		f.Close();
-		Assert.Equal((true, -5, 9u, "name1"), (bl, n, u, s));
-		Assert.Equal(21, new FileInfo(root + "save").Length);
+		Assert.Equal((true, -5, 9u, "name牌"), (bl, n, u, s));
+		Assert.Equal(23, new FileInfo(root + "save").Length);
 		Directory.Delete(root, true);
 	}
 

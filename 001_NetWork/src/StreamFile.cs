@@ -65,7 +65,7 @@ public class StreamFile
         }
         else if(mode == "w")
         {
-            mFileStream =  info.OpenWrite();
+            mFileStream =  info.Open(FileMode.Truncate, FileAccess.Write);
         }
         
         if(mFileStream == null)
@@ -112,13 +112,8 @@ public class StreamFile
 
     public void Write(string str)
     {
-        char[] chs = str.ToCharArray();
-        byte[] bytes = new byte[chs.Length];
-        for (int i = 0; i < chs.Length; ++ i )
-        {
-            bytes[i] = (byte)chs[i];
-        }
-        Write(chs.Length);
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str);
+        Write(bytes.Length);
         Write(bytes);
     }
 
@@ -166,14 +161,7 @@ public class StreamFile
         byte[] bytes = new byte[len];
         Read(bytes);
 
-        char[] chs = new char[len];
-
-        for (int i = 0; i < len; ++i)
-        {
-            chs[i] = (char)bytes[i];
-        }
-
-        str = new string(chs);
+        str = System.Text.Encoding.UTF8.GetString(bytes);
     }
     
     public void Close()

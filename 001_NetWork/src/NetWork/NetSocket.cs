@@ -70,6 +70,8 @@ namespace NetWork
 			}
 			catch( SocketException )
 			{
+				// The attempt is over; Update reports the failure as for a refused connect.
+				m_eConnectState = ConnectState.ConnectComplete;
 			}
         }
 
@@ -125,7 +127,8 @@ namespace NetWork
             else if (m_eConnectState == ConnectState.ConnectComplete)
             {
                 m_eConnectState = ConnectState.Connected;
-                m_NetCallBack.OnConnect();
+                if (m_NetCallBack != null)
+                    m_NetCallBack.OnConnect();
             }
 
 			lock (m_ReceiveBuffer)
@@ -228,6 +231,7 @@ namespace NetWork
 		
         public void ReConnect()
         {
+            m_Socket.Close();
             InitSocket();
             Connect();
         }
