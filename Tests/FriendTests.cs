@@ -59,7 +59,7 @@ public class FriendTests
 
 	static FriendInfo F(int id) => new FriendInfo { PlayerId = id, PlayerName = "n" + id, Playersex = id % 2, Title = 2, Winratio = 5234, HeadIndex = 2 };
 	static AddFriendInfo A(int id) => new AddFriendInfo { PlayerId = id, PlayerName = "n" + id };
-	static MessageInfo M(int from, int id) => new MessageInfo { plyaerid = from, playerName = "n" + from, title = "t", content = "c", mailId = id };
+	static MessageInfo M(int from, int id) => new MessageInfo { playerId = from, playerName = "n" + from, title = "t", content = "c", mailId = id };
 
 	static void Press(Component ui, int row, int b) => ui.transform.GetChild(row).GetChild(b).GetComponent<LibClickEnableWidget>().OnClick();
 
@@ -85,7 +85,7 @@ public class FriendTests
 		Assert.Equal(1, mailUI.transform.childCount);
 		Assert.False(panel.mAddFriendIcon.activeSelf);
 		Assert.False(panel.mEmaiIcon.activeSelf);
-		fd.GetAddFrienInfos().Add(A(200003)); fd.GetMsgInfos().Add(M(200003, 2));
+		fd.GetAddFriendInfos().Add(A(200003)); fd.GetMsgInfos().Add(M(200003, 2));
 		Assert.True(fd.AddToFriendList(F(200004)));
 		EngineHost.Frame();
 		Assert.Equal(new float[] { 0, -200, -400 }, Ys(grid));
@@ -137,10 +137,10 @@ public class FriendTests
 	public void RequestRowRefusesAgreesAndShowsDetail()
 	{
 		fd.GetFriendInfos().Add(F(200001));
-		foreach (int id in new[] { 200001, 200002, 200003 }) fd.GetAddFrienInfos().Add(A(id));
+		foreach (int id in new[] { 200001, 200002, 200003 }) fd.GetAddFriendInfos().Add(A(id));
 		Open();
 		Press(addUI, 0, 1);
-		Assert.Equal(3, fd.GetAddFrienInfos().Count);
+		Assert.Equal(3, fd.GetAddFriendInfos().Count);
 		Press(addUI, 2, 0);
 		EngineHost.Frame();
 		Press(addUI, 1, 1);

@@ -275,7 +275,7 @@ public class TablePanelTests
 	{
 		TestKit.StartGame();
 		var rd = GameManager.msRoomData;
-		var list = rd.GetMatchInofs();
+		var list = rd.GetMatchInfos();
 		rd.mRoomId = 105;
 		list.Add(new RoomData.MatchInfo { mSoccerNum = 8, RestTime = 150, playNum = 20, MaxNum = 64 });
 		var b = Build<MatchTableUI>();

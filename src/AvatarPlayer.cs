@@ -46,7 +46,7 @@ public class AvatarPlayer : Player
 		Net.msInstance.SendMessage(bytes, bytes.Length);
 	}
 
-	public void SeletSwapTong(int index, int mode)
+	public void SelectSwapTong(int index, int mode)
 	{
 		MSG_CLIENT2TABLE_SWAPTONG msg = new MSG_CLIENT2TABLE_SWAPTONG();
 		msg.mId = 123;

@@ -10,7 +10,7 @@ public class CoCardGroupManager : MonoBehaviour {
 	private List<int>[] m_CheckArray;
 
 	public CoCardGroup[] mCardGroup;
-	private int mGruopIndex = -1;		/* 当前选择的牌所在的组 */
+	private int mGroupIndex = -1;		/* 当前选择的牌所在的组 */
 	private int mCardIndex = -1;		/* 当前选中的牌在该组中的序号 */
 	private int mLastSelectCard = -1;
 
@@ -137,7 +137,7 @@ public class CoCardGroupManager : MonoBehaviour {
 		CancelSelect();
 		
 		mLastSelectCard = -1;
-		mGruopIndex = -1;
+		mGroupIndex = -1;
 		mCardIndex = -1;
 	}
 
@@ -158,25 +158,25 @@ public class CoCardGroupManager : MonoBehaviour {
 		if(bSelected)
 		{
 			/* 如果当前有其他组的牌被选中了，则取消该牌选中状态 */
-			if(mGruopIndex != -1)
+			if(mGroupIndex != -1)
 			{
-				if(mGruopIndex != groupIndex)
-					mCardGroup[mGruopIndex].CancelSelect();
+				if(mGroupIndex != groupIndex)
+					mCardGroup[mGroupIndex].CancelSelect();
 			}
 
 			mCardGroup[groupIndex].SelectItem(cardIndex);
-			mGruopIndex = groupIndex;
+			mGroupIndex = groupIndex;
 			mCardIndex = cardIndex;
 
 			/* 让插牌按钮弹出来 */
 			for(int i = 0; i < mCardGroup.Length; ++i)
 			{
 				// Insert buttons show on every group except the one holding the selected card.
-				mCardGroup[i].ShowInsertButton(i != mGruopIndex);
+				mCardGroup[i].ShowInsertButton(i != mGroupIndex);
 			}
 
 			// Caches the selected card for PeekSelectCard; -1 again once nothing is selected.
-			mOutCard = mCardGroup[mGruopIndex].GetCard(mCardIndex);
+			mOutCard = mCardGroup[mGroupIndex].GetCard(mCardIndex);
 		}
 		else
 		{
@@ -193,7 +193,7 @@ public class CoCardGroupManager : MonoBehaviour {
 			{
 				mCardGroup[i].ShowInsertButton(false);
 			}
-			mGruopIndex = -1;
+			mGroupIndex = -1;
 			mCardIndex = -1;
 			mOutCard = -1;
 		}
@@ -201,8 +201,8 @@ public class CoCardGroupManager : MonoBehaviour {
 	/*插牌，将选择的牌插入的另一组，按外侧插牌按钮*/ 
 	public void Insert(int groupIndex)
 	{
-		int card = mCardGroup[mGruopIndex].GetCard(mCardIndex);
-		mCardGroup[mGruopIndex].RemoveAt(mCardIndex);
+		int card = mCardGroup[mGroupIndex].GetCard(mCardIndex);
+		mCardGroup[mGroupIndex].RemoveAt(mCardIndex);
 		int index = mCardGroup[groupIndex].AddAndResortCard(card);
 		mCardGroup[groupIndex].SetSelect(index);
 	}
@@ -355,15 +355,15 @@ public class CoCardGroupManager : MonoBehaviour {
 
 	private void CancelSelect()
 	{
-		if(mGruopIndex == -1)
+		if(mGroupIndex == -1)
 			return;
 
-		mCardGroup[mGruopIndex].CancelSelect();
+		mCardGroup[mGroupIndex].CancelSelect();
 		for(int i = 0; i < mCardGroup.Length; ++i)
 		{
 			mCardGroup[i].ShowInsertButton(false);
 		}
-		mGruopIndex = -1;
+		mGroupIndex = -1;
 		mCardIndex = -1;
 		mOutCard = -1;
 	}

@@ -77,19 +77,18 @@ public class CodeManage : MonoBehaviour {
 		}
 		
 		
-		MSG_CLIENT2CENTER_REQBOUND reqIDendOK;
-		reqIDendOK = new MSG_CLIENT2CENTER_REQBOUND();
-		reqIDendOK.mId = 96;
+		MSG_CLIENT2CENTER_REQBOUND msg = new MSG_CLIENT2CENTER_REQBOUND();
+		msg.mId = 96;
         // Level 0 sends account id 0, for use before login; otherwise the current account id is
         // sent.
         if (mLevel == 0)
-            reqIDendOK.mACCID = 0;
+            msg.mACCID = 0;
         else
-            reqIDendOK.mACCID = Net.msInstance.GetAccID();
-		reqIDendOK.mPhonenum = mInput[0].value;
-		reqIDendOK.mBoundId = (uint)2;
-		byte[] preqIDendOK = reqIDendOK.ToBytes ();
-		Net.msInstance.SendMessage (preqIDendOK, preqIDendOK.Length);
+            msg.mACCID = Net.msInstance.GetAccID();
+		msg.mPhonenum = mInput[0].value;
+		msg.mBoundId = 2;
+		byte[] bytes = msg.ToBytes ();
+		Net.msInstance.SendMessage (bytes, bytes.Length);
 		
 		
 		// Starts the 60-second cooldown that Update counts down; further taps are ignored until it
@@ -135,18 +134,17 @@ public class CodeManage : MonoBehaviour {
 		
 	
 		
-		MSG_CLIENT2CENTER_UPDATEPASSROD reg;
-		reg = new MSG_CLIENT2CENTER_UPDATEPASSROD();
-		reg.mId = 98;
+		MSG_CLIENT2CENTER_UPDATEPASSROD msg = new MSG_CLIENT2CENTER_UPDATEPASSROD();
+		msg.mId = 98;
         if (mLevel == 0)
-            reg.mACCID = 0;
+            msg.mACCID = 0;
         else
-            reg.mACCID = Net.msInstance.GetAccID();
-		reg.mPhonenum = mInput[0].value;
-		reg.mBoundstr = code;
-		reg.passWord = mInput[2].value;
-		byte[] preg = reg.ToBytes ();
-		Net.msInstance.SendMessage (preg, preg.Length);
+            msg.mACCID = Net.msInstance.GetAccID();
+		msg.mPhonenum = mInput[0].value;
+		msg.mBoundstr = code;
+		msg.passWord = mInput[2].value;
+		byte[] bytes = msg.ToBytes ();
+		Net.msInstance.SendMessage (bytes, bytes.Length);
 		
 		GameManager.sGameFunctionMgr.ShowProcess(string.Empty);
 	}

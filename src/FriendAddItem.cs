@@ -34,7 +34,7 @@ public class FriendAddItem : LibClickResponseWidget {
 		// Reply code 3 rejects a request; 2 accepts it.
 		switch (ID) {
 		case 0:		//拒绝添加
-			GameManager.Friend.AcceptFriren(mInfo, 3);
+			GameManager.Friend.AcceptFriend(mInfo, 3);
 			break;
 		case 1:		//同意
 			FriendInfo mfriend = new FriendInfo();
@@ -47,7 +47,7 @@ public class FriendAddItem : LibClickResponseWidget {
 			// Acceptance is sent only if the player was added to the local friend list.
 			if(GameManager.Friend.AddToFriendList(mfriend))
 			{
-				GameManager.Friend.AcceptFriren(mInfo, 2);
+				GameManager.Friend.AcceptFriend(mInfo, 2);
 			}
 			break;
 		case 2:

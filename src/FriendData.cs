@@ -23,7 +23,7 @@ public class AddFriendInfo
 
 public class MessageInfo
 {
-	public int plyaerid;
+	public int playerId;
 	public string playerName;
 	public string title;
 	public string content;
@@ -53,7 +53,7 @@ public class FriendData
 		return mFriendInfos;
 	}
 
-	public List<AddFriendInfo> GetAddFrienInfos()
+	public List<AddFriendInfo> GetAddFriendInfos()
 	{
 		return mAddFriendInfos;
 	}
@@ -86,7 +86,7 @@ public class FriendData
 	}
 
 	//reply: 2-同意 3-拒绝
-	public void AcceptFriren(AddFriendInfo info, int reply)
+	public void AcceptFriend(AddFriendInfo info, int reply)
 	{
 		mAddFriendInfos.Remove(info);
 		MSG_CLIENT2CENTER_REPLYFRIEND msg = new MSG_CLIENT2CENTER_REPLYFRIEND();

@@ -14,7 +14,7 @@ public class FriendEmailDetail : MonoBehaviour {
 	{
 		// Id 100001 marks system mail: the reply button is hidden and the remaining button is
 		// centred.
-		if(info.plyaerid.ToString() == "100001")
+		if(info.playerId.ToString() == "100001")
 		{
 			mPlayerid.text = "系统邮件";
 			mTitle.text = info.title;
@@ -27,7 +27,7 @@ public class FriendEmailDetail : MonoBehaviour {
 		}
 		else
 		{
-			mPlayerid.text = info.plyaerid.ToString();
+			mPlayerid.text = info.playerId.ToString();
 			mTitle.text = info.title;
 			mContent.text = info.content;
 			gameObject.SetActive(true);

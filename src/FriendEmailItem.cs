@@ -44,13 +44,13 @@ public class FriendEmailItem : LibClickResponseWidget {
 	{
 		mInfo = info;
 		mTitle.text = mInfo.title;
-		if (mInfo.plyaerid.ToString () == "100001") 
+		if (mInfo.playerId.ToString () == "100001") 
 		{
 			mPlayer.text = "系统邮件";		
 		} 
 		else
 		{
-			mPlayer.text = "ID: " + mInfo.plyaerid.ToString () + "-名字:" +mInfo.playerName;
+			mPlayer.text = "ID: " + mInfo.playerId.ToString () + "-名字:" +mInfo.playerName;
 		}
         // mIsread 0 means unread and shows the new-mail icon.
         if (info.mIsread == 0)

@@ -32,14 +32,14 @@ public class FriendPanelUI : LibClickResponseWidget {
 		}
 		if(mFriendAddContainer != null)
 		{
-			mFriendAddContainer.UpdateUI(GameManager.Friend.GetAddFrienInfos());
+			mFriendAddContainer.UpdateUI(GameManager.Friend.GetAddFriendInfos());
 		}
 		if(mFriendEmailContainer != null)
 		{
 			mFriendEmailContainer.UpdateUI(GameManager.Friend.GetMsgInfos());
 		}
         // The request icon shows only while friend requests are pending.
-        if (GameManager.Friend.GetAddFrienInfos().Count > 0)
+        if (GameManager.Friend.GetAddFriendInfos().Count > 0)
         {
             mAddFriendIcon.SetActive(true);
         }

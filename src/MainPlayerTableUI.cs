@@ -19,12 +19,12 @@ public class MainPlayerTableUI : MonoBehaviour {
 	public UILabel mBaseMoneyLabel;
 
 	public GameObject mDoubleBtn;
-	bool IsUseDoule;
+	bool IsUseDouble;
 	private float money;
 	
 	public GameObject mHostingPanel;
 	public UILabel mPersonalRoomId;
-	private uint persaonalRoomId;
+	private uint personalRoomId;
 
 	void Awake () {
 
@@ -48,16 +48,16 @@ public class MainPlayerTableUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Setting true only shows the button while IsUseDoule is false; setting false always hides it.
-	/// The setter never writes IsUseDoule.
+	/// Setting true only shows the button while IsUseDouble is false; setting false always hides it.
+	/// The setter never writes IsUseDouble.
 	/// </summary>
 	public bool Double
 	{
-		get{ return IsUseDoule; }
+		get{ return IsUseDouble; }
 		set{
 			if(value == true)
 			{
-				if(IsUseDoule == false)
+				if(IsUseDouble == false)
 					mDoubleBtn.SetActive(true);
 			}
 			else
@@ -67,14 +67,14 @@ public class MainPlayerTableUI : MonoBehaviour {
 	}
 	
 	public uint PersonalRoomId {
-		get{ return persaonalRoomId;}
+		get{ return personalRoomId;}
 		set{
-			persaonalRoomId = value;
+			personalRoomId = value;
 			// The room ID label is shown only in room 106, and it is never hidden here once shown.
 			if(GameManager.msRoomData.GetCurrentRoomId() == 106)
 			{
 				mPersonalRoomId.gameObject.SetActive(true);
-				mPersonalRoomId.text = "房间ID号\r\n" + persaonalRoomId;
+				mPersonalRoomId.text = "房间ID号\r\n" + personalRoomId;
 				print("id" + value);
 			}
 

@@ -39,13 +39,13 @@ public class MatchTableUI : MonoBehaviour {
 		// Only shown in room 105, and never at table 19.
 		if(GameManager.msRoomData.GetCurrentRoomId() != 105 || GameManager.msRoomData.GetCurrentTableId() == 19)
 			return;
-		if(GameManager.msRoomData.GetMatchInofs().Count > 0)
+		if(GameManager.msRoomData.GetMatchInfos().Count > 0)
 		{
 			mMatch.SetActive(true);
-			mInfo[0].text = GameManager.msRoomData.GetMatchInofs()[0].mSoccerNum.ToString();
+			mInfo[0].text = GameManager.msRoomData.GetMatchInfos()[0].mSoccerNum.ToString();
 			// RestTime is divided by 60 to show minutes, e.g. 150 shows as "2分钟".
-			mInfo[1].text = (GameManager.msRoomData.GetMatchInofs()[0].RestTime/60) + "分钟";
-			mInfo[2].text = GameManager.msRoomData.GetMatchInofs()[0].playNum + "/" + GameManager.msRoomData.GetMatchInofs()[0].MaxNum;
+			mInfo[1].text = (GameManager.msRoomData.GetMatchInfos()[0].RestTime/60) + "分钟";
+			mInfo[2].text = GameManager.msRoomData.GetMatchInfos()[0].playNum + "/" + GameManager.msRoomData.GetMatchInfos()[0].MaxNum;
 		}
 		else
 			mMatch.SetActive(false);

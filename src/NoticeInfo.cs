@@ -15,7 +15,7 @@ public class NoticeInfo : MonoBehaviour {
 
     void Awake()
     {
-        StartCoroutine(test());
+        StartCoroutine(LoadNotices());
     }
 
     void Start()
@@ -27,7 +27,7 @@ public class NoticeInfo : MonoBehaviour {
     /// Fetches notices as one dash-separated string: a status, a count, then four fields per notice
     /// (type, time, title, body).
     /// </summary>
-    IEnumerator test()
+    IEnumerator LoadNotices()
     {
         WWW www = new WWW("http://notice.example/Info/info.html");
         yield return www;

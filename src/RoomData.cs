@@ -29,7 +29,7 @@ public class RoomData
 		return mTableId;
 	}
 
-	public List<MatchInfo> GetMatchInofs()
+	public List<MatchInfo> GetMatchInfos()
 	{
 		return mMatchInfos;
 	}

@@ -54,7 +54,7 @@ public class SwapTongPanel : MonoBehaviour {
 	{
 		// mIndex holds the mode from SetGroup: 1 picks the hand card to swap out, 2 picks the tong
 		// card to bring in.
-		GameManager.MainPlayer.SeletSwapTong(index, mIndex);
+		GameManager.MainPlayer.SelectSwapTong(index, mIndex);
 		Hide();
 	}
 

@@ -8,7 +8,7 @@ public class SystemData
 	private int mLoginDay;
 	private int mLoginRewardMoney;
 	private bool mIsMayGet;
-	private bool[] mOpend = new bool[3];
+	private bool[] mOpened = new bool[3];
 	
 	public class NotifyData
 	{
@@ -36,10 +36,10 @@ public class SystemData
 		// overwrites these defaults.
 		for(int i = 0; i < 3; ++i)
 		{
-			mOpend[i] = true;
+			mOpened[i] = true;
 		}
 		// Only CARD_CONFIG defaults to off; music and sound default to on.
-		mOpend[(int)Config.CARD_CONFIG] = false;
+		mOpened[(int)Config.CARD_CONFIG] = false;
 	}
 	
 	public List<NotifyData> GetNotifyData()
@@ -105,17 +105,17 @@ public class SystemData
 	}
 	
 	/// <summary>
-	/// The Config value indexes mOpend directly, so a new enum member also needs a larger array and
+	/// The Config value indexes mOpened directly, so a new enum member also needs a larger array and
 	/// matching read/write loop counts.
 	/// </summary>
 	public bool IsConfigOpen(Config cf)
 	{
-		return mOpend[(int)cf];
+		return mOpened[(int)cf];
 	}
 	
 	public void SetConfig(Config cf, bool bConfig)
 	{
-		mOpend[(int)cf] = bConfig;
+		mOpened[(int)cf] = bConfig;
 	}
 	
 	
@@ -141,7 +141,7 @@ public class SystemData
 		{
 			bool flag = true;
 			file.Read(out flag);
-			mOpend[i] = flag;
+			mOpened[i] = flag;
 		}
 	}
 	
@@ -149,7 +149,7 @@ public class SystemData
 	{
 		for(int i = 0; i < 3; ++i)
 		{
-			file.Write(mOpend[i]);
+			file.Write(mOpened[i]);
 		}
 	}
 }

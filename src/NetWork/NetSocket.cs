@@ -20,7 +20,7 @@ namespace NetWork
         private int m_Port;
         private SendMsgBuffer m_SendBuffer;
         private RecvMsgBuffer m_ReceiveBuffer;
-        private Semaphore SendSeamphore = new Semaphore(0, 256);
+        private Semaphore SendSemaphore = new Semaphore(0, 256);
         private byte[] recvBuffer = new byte[1024];
         private ConnectState m_eConnectState;
         private ReceiveThread m_RecThread; //接受网络包线程
@@ -104,7 +104,7 @@ namespace NetWork
                 m_SendBuffer.WriteMsg(pData);
             }
 
-            SendSeamphore.Release();
+            SendSemaphore.Release();
         }
 
         public void Update()
@@ -151,7 +151,7 @@ namespace NetWork
             m_RecThread.Stop();
             m_SendThread.Stop();
 
-            SendSeamphore.Release();
+            SendSemaphore.Release();
 
             if (m_Socket.Connected)
             {
@@ -171,12 +171,12 @@ namespace NetWork
             }
 
            
-            SendSeamphore.WaitOne();
+            SendSemaphore.WaitOne();
             Monitor.Enter(m_SendBuffer);
 
             try
             {
-                while (SendSeamphore.WaitOne(0)) ;
+                while (SendSemaphore.WaitOne(0)) ;
                 byte[] writeBuff = m_SendBuffer.GetSourceData();
                 int nStartIndex = 0;
                 int nLength = 0;
