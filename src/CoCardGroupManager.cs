@@ -41,8 +41,8 @@ public class CoCardGroupManager : MonoBehaviour {
 	{
 		// Scales against a 960x640 design size. Only when the screen is relatively wider, e.g.
 		// 1136x640 gives w=1.18, h=1, are x positions stretched by w/h.
-		float w = (float)Screen.width/960.0f;
-		float h = (float)Screen.height/640.0f;
+		float w = Screen.width/960.0f;
+		float h = Screen.height/640.0f;
 		if(w > h)
 		{
 			float times = w/h;
@@ -68,8 +68,6 @@ public class CoCardGroupManager : MonoBehaviour {
 		// listed card be removed only once, even when it appears in more than one group.
 		int num = cards.Count;
 		bool[] removed = new bool[num];
-		for(int i = 0; i < num; ++i)
-			removed[i] = false;
 
 		for(int i = 0; i < mCardGroup.Length; ++i)
 		{

@@ -26,11 +26,7 @@ public class CodeManage : MonoBehaviour {
 		}
 		
 		// 90/255 and 30/255 give the enabled button colour, about (0.35, 0.12, 0).
-		float color = 90f;
-		color /= 255f;
-		float color2 = 30f;
-		color2 /= 255f;
-		mIdentifylabel.color = new Color(color,color2,0);
+		mIdentifylabel.color = new Color(90f/255f,30f/255f,0);
 		mIdentifylabel.parent.GetComponent<BoxCollider>().enabled = true;
 		mIdentifylabel.text = "获取验证";
 		mIsGetIdentify = false;
@@ -165,19 +161,14 @@ public class CodeManage : MonoBehaviour {
 			currenttime += Time.deltaTime;
 			if(currenttime >= waitTime)
 			{
-				float color = 90f;
-				color /= 255f;
-				float color2 = 30f;
-				color2 /= 255f;
-				mIdentifylabel.color = new Color(color,color2,0);
+				mIdentifylabel.color = new Color(90f/255f,30f/255f,0);
 				mIdentifylabel.text = "获取验证";
 				mIsGetIdentify = false;
 				mIdentifylabel.parent.GetComponent<BoxCollider>().enabled = true;
 			}
 			else
 			{
-				float color = 150f;
-				color /= 255f;
+				float color = 150f/255f;
 				mIdentifylabel.color = new Color(color,color,color);
 				mIdentifylabel.text = "重发" + Convert.ToInt32(waitTime - currenttime).ToString() + "s";
 				mIdentifylabel.parent.GetComponent<BoxCollider>().enabled = false;

@@ -28,8 +28,7 @@ public class FriendItemDetailUI : MonoBehaviour {
 		// Title must be a valid index into PlayerData.sTitleString.
 		mTitlelable.text = PlayerData.sTitleString[title];
 		// Winratio is stored in hundredths of a percent, e.g. 5234 shows "52.34%".
-		float ss = winratio;
-		mWinlable.text = (ss/100).ToString() + "%";
+		mWinlable.text = (winratio/100f).ToString() + "%";
         // Head sprite names combine sex and a 1-based index, e.g. sex 1 and index 2 give "H13".
         mHeadImage.spriteName = "H" + sex.ToString() + (headindex + 1).ToString();
 		gameObject.SetActive(true);

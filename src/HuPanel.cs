@@ -63,7 +63,7 @@ public class HuPanel : MonoBehaviour {
 		mNumHu.text = huStruct.numHu.ToString();
 		// Po count from hu: (hu-17)/5+1, e.g. 27 hu gives 3. Integer division truncates toward
 		// zero.
-		mNumPo.text = ((System.Convert.ToInt32(mNumHu.text) - 17)/5 + 1).ToString();
+		mNumPo.text = ((huStruct.numHu - 17)/5 + 1).ToString();
 	}
 	
 	public void OnClickResponse(int id)

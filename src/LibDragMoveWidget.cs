@@ -119,10 +119,10 @@ public class LibDragMoveWidget : LibDragResponseWidget
 			distFactor = Mathf.Min(1.0f, (mMinPos - pos[(int)mDragDir]) / 150.0f);
 		}
 		
-		float deltaX = delta[(int)mDragDir] * (1 - distFactor);
-		pos[(int)mDragDir]   += deltaX;
+		float move = delta[(int)mDragDir] * (1 - distFactor);
+		pos[(int)mDragDir]   += move;
         // Keeps only the latest frame's move, used as the release velocity sample.
-        mfDragDistance = deltaX;
+        mfDragDistance = move;
 		
 		this.transform.localPosition = pos;
 	}

@@ -53,7 +53,7 @@ public class LibGameScreen
 	private static void ComputeSize()
 	{
 		float standRatio = STAND_WIDTH / (float)STAND_HEIGHT;
-		float ratio      = (float)Screen.width / (float)Screen.height;
+		float ratio      = Screen.width / (float)Screen.height;
 		
 		if (ratio > standRatio)
 		{

@@ -36,7 +36,7 @@ public class LoginFunction : MonoBehaviour {
 			//2.确定连接--登陆，取消--回到登陆界面
 			if(GameManager.sGameFunctionMgr != null)
 			{
-				GameManager.sGameFunctionMgr.Show("与服务器失去链接，需要重新登录",MessageBox.DialogType.OKCANCEL,Network.Net.msInstance.ReLoginIn,GameManager.sGameFunctionMgr.Hide);
+				GameManager.sGameFunctionMgr.Show("与服务器失去链接，需要重新登录",MessageBox.DialogType.OKCANCEL,Net.msInstance.ReLoginIn,GameManager.sGameFunctionMgr.Hide);
 			}
 		}
 	}

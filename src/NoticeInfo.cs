@@ -53,7 +53,6 @@ public class NoticeInfo : MonoBehaviour {
             if (count > available)
                 count = available;
             info = new List<SystemData.NotifyData>();
-            info.Clear();
             for (int i = 0; i < count; i++)
             {
                 SystemData.NotifyData data = new SystemData.NotifyData();
@@ -79,7 +78,6 @@ public class NoticeInfo : MonoBehaviour {
         }
         else
         {
-            info = new List<SystemData.NotifyData>();
             info = GameManager.msSystemData.GetNotifyData();
             for (int i = 0; i < info.Count && i < mItem.Length; i++)
             {

@@ -31,7 +31,7 @@ public class Share : MonoBehaviour {
 
 				int bytesLength = 0;
 				byte[] bytes = NetWork.StructConvert.StructToBytes(msgShare, out bytesLength);
-				Net.msInstance.SendMessage(bytes, (int)bytesLength);
+				Net.msInstance.SendMessage(bytes, bytesLength);
 				Debug.Log("分享成功");
 			}
 			else{

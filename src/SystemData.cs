@@ -139,9 +139,7 @@ public class SystemData
 	{
 		for(int i = 0; i< 3; ++i)
 		{
-			bool flag = true;
-			file.Read(out flag);
-			mOpened[i] = flag;
+			file.Read(out mOpened[i]);
 		}
 	}
 	
