@@ -4,7 +4,7 @@ using Network;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The login scene's objects, buttons and a second client, for the tests of issue 3.</summary>
+/// <summary>The login scene's objects, buttons and a second client, for the login tests.</summary>
 static class L
 {
 	public static MessageBox Box;

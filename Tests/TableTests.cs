@@ -28,7 +28,7 @@ public class TableTests
 		return c;
 	}
 
-	// The table of the issue: eight hand columns 100 apart, the out-card button and the panels.
+	// The table: eight hand columns 100 apart, the out-card button and the panels.
 	MainPlayerTableUI Table()
 	{
 		TestKit.StartGame();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Network;
-using UnityEngine.SocialPlatforms;
 using System.Text.RegularExpressions;
 
 public class LoginFunction : MonoBehaviour {

@@ -550,8 +550,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ISocialPlatform { }
-}
